@@ -3,7 +3,6 @@ using XenAPI;
 using XenAdmin.Network;
 using System.Windows.Forms;
 using System.Reflection;
-using XenAdmin.Commands;
 using XenAdmin.Core;
 
 namespace XenAdmin.Model

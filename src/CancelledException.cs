@@ -1,0 +1,11 @@
+using System;
+
+namespace XenAdmin
+{
+    /// <summary>
+    /// Thrown when work is abandoned because the program is exiting.
+    /// </summary>
+    public class CancelledException : Exception
+    {
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Text.RegularExpressions;
+using XenAPI;
+using XenAdmin.Model;
+using XenAdmin.Network;
+
+namespace XenAdmin.Core
+{
+    public static class Helpers
+    {
+        /// <summary>
+        /// The pool's name, or its master's when the pool has none.
+        /// </summary>
+        public static string GetName(XenConnection connection)
+        {
+            XenModelObject<Pool> pool = GetPoolOfOne(connection);
+            if (pool != null && pool.Server.name_label != "")
+                return pool.Server.name_label;
+            XenModelObject<Host> master = GetMaster(connection);
+            return master != null ? master.Server.name_label : connection.Hostname;
+        }
+
+        /// <summary>
+        /// The connection's pool record, which every connection has, named or not.
+        /// </summary>
+        public static XenModelObject<Pool> GetPoolOfOne(XenConnection connection)
+        {
+            if (connection == null)
+                return null;
+            XenModelObject<Pool>[] pools = connection.XenModelObjectCollection.Pools;
+            return pools.Length > 0 ? pools[0] : null;
+        }
+
+        public static XenModelObject<Host> GetMaster(XenConnection connection)
+        {
+            XenModelObject<Pool> pool = GetPoolOfOne(connection);
+            return pool == null ? null : connection.Resolve(pool.Server.master);
+        }
+
+        /// <summary>
+        /// Compares strings with runs of digits compared as numbers: "vm2" before "vm10".
+        /// </summary>
+        public static int NaturalCompare(string s1, string s2)
+        {
+            string[] a = Regex.Split(s1 ?? "", @"(\d+)");
+            string[] b = Regex.Split(s2 ?? "", @"(\d+)");
+            for (int i = 0; i < a.Length && i < b.Length; i++)
+            {
+                int result;
+                long x, y;
+                if (i % 2 == 1 && long.TryParse(a[i], out x) && long.TryParse(b[i], out y))
+                    result = x.CompareTo(y);
+                else
+                    result = string.Compare(a[i], b[i], StringComparison.CurrentCultureIgnoreCase);
+                if (result != 0)
+                    return result;
+            }
+            return a.Length.CompareTo(b.Length);
+        }
+    }
+}

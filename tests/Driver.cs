@@ -1,0 +1,101 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace XenAdmin.Tests
+{
+    /// <summary>
+    /// Runs the program's own Main on a UI thread of this process, against a state file of
+    /// tests/data, and runs checks on that thread.
+    /// </summary>
+    public sealed class Driver : IDisposable
+    {
+        private readonly Thread thread;
+
+        public Driver(string password = "standin", string state = "state.xml")
+        {
+            XenAPI.StandInServer.Load(Data(state));
+            Program.Connections.Clear();
+            Program.History.Clear();
+            Program.RunInAutomatedTestMode = false;
+            Program.MainWindow = null;
+            thread = new Thread(() => Program.Main(new[] { "host=localhost", "username=root", "password=" + password }));
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            Wait(() => Program.MainWindow != null && Program.MainWindow.IsHandleCreated, false);
+        }
+
+        public static string Data(string name)
+        {
+            return Path.Combine(Path.GetDirectoryName(typeof(Driver).Assembly.Location), "data", name);
+        }
+
+        public MainWindow Window
+        {
+            get { return Program.MainWindow; }
+        }
+
+        public T Ui<T>(Func<T> f)
+        {
+            return (T)Window.Invoke(f);
+        }
+
+        public void Ui(System.Action a)
+        {
+            Window.Invoke(a);
+        }
+
+        /// <summary>
+        /// Waits until the condition, checked on the UI thread unless onUi is false, holds.
+        /// </summary>
+        public void Wait(Func<bool> condition, bool onUi = true)
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (!(onUi ? Ui(condition) : condition()))
+            {
+                if (DateTime.Now > end)
+                    throw new TimeoutException("Condition not met in time");
+                Thread.Sleep(100);
+            }
+        }
+
+        public T WaitForForm<T>() where T : Form
+        {
+            T form = null;
+            Wait(() => (form = AutomatedTests.FindForm<T>()) != null);
+            return form;
+        }
+
+        /// <summary>
+        /// The message box that is open, closed once its text has been read.
+        /// </summary>
+        public string CloseMessageBox()
+        {
+            Form box = null;
+            Wait(() =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f.GetType().Name.Contains("MessageBox"))
+                        box = f;
+                return box != null;
+            });
+            // Mono's message box draws its text itself, from this field.
+            string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
+            Ui(() => box.Close());
+            return text;
+        }
+
+        public void Dispose()
+        {
+            if (Window != null && Window.IsHandleCreated)
+                Ui(() => Window.Close());
+            thread.Join(10000);
+        }
+    }
+}
