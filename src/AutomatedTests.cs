@@ -530,9 +530,15 @@ Typical Parameters:
 
                     case ' ':
                         // A space inside quotes is part of the value. When i equals index the
-                        // space directly follows another separator, so there is no token to emit.
-                        if (quoted || i == index)
+                        // space directly follows another separator, so there is no token to emit
+                        // and the next key starts after it.
+                        if (quoted)
                             break;
+                        if (i == index)
+                        {
+                            index = i + 1;
+                            break;
+                        }
 
                         // The value runs from just after the '=' (index + 1) up to this space,
                         // unless a quoted value was already captured.
