@@ -739,7 +739,7 @@ Typical Parameters:
                 return;
 
             // Define full path for image.
-            string path = string.Format(@"{0}\{1}.{2}", LogDirectory, fileNamePrefix, PNGs ? "png" : "jpg");
+            string path = Path.Combine(LogDirectory, string.Format("{0}.{1}", fileNamePrefix, PNGs ? "png" : "jpg"));
 
             Rectangle rect = window.Bounds;
             // The area is widened by 5 pixels on each side and extended 25 pixels above, so the

@@ -7,6 +7,7 @@ using XenAdmin.Controls;
 using XenAdmin.Core;
 using XenAdmin.Model;
 using XenAdmin.Network;
+using XenAdmin.SettingsPanels;
 
 namespace XenAdmin
 {
@@ -88,6 +89,15 @@ namespace XenAdmin
         }
 
         #region Tree
+
+        /// <summary>
+        /// The selected node's object goes to the tabs.
+        /// </summary>
+        private void treeView_AfterSelect(object sender, TreeViewEventArgs e)
+        {
+            IXenModelObject o = GetXenModelObject(treeView.SelectedNode);
+            VMStoragePage.XenModelObject = o;
+        }
 
         /// <summary>
         /// Rebuilds the tree: the root, then per connection its pool (or its host when the pool has
@@ -182,6 +192,8 @@ namespace XenAdmin
         public SplitContainer TheSplitContainer;
         public VirtualTreeView treeView;
         public TabControl TheTabControl;
+        public TabPage TabPageStorage;
+        public VMStoragePage VMStoragePage;
 
         private void InitializeComponent()
         {
@@ -191,6 +203,8 @@ namespace XenAdmin
             this.TheSplitContainer = new SplitContainer();
             this.treeView = new VirtualTreeView();
             this.TheTabControl = new TabControl();
+            this.TabPageStorage = new TabPage();
+            this.VMStoragePage = new VMStoragePage();
             this.TheSplitContainer.Panel1.SuspendLayout();
             this.TheSplitContainer.Panel2.SuspendLayout();
             this.TheSplitContainer.SuspendLayout();
@@ -227,11 +241,20 @@ namespace XenAdmin
             this.treeView.Dock = DockStyle.Fill;
             this.treeView.HideSelection = false;
             this.treeView.Name = "treeView";
+            this.treeView.AfterSelect += new TreeViewEventHandler(this.treeView_AfterSelect);
             // 
             // TheTabControl
             // 
             this.TheTabControl.Dock = DockStyle.Fill;
             this.TheTabControl.Name = "TheTabControl";
+            this.TheTabControl.TabPages.Add(this.TabPageStorage);
+            // 
+            // TabPageStorage
+            // 
+            this.TabPageStorage.Name = "TabPageStorage";
+            this.TabPageStorage.Text = Messages.STORAGE;
+            this.TabPageStorage.Controls.Add(this.VMStoragePage);
+            this.VMStoragePage.Dock = DockStyle.Fill;
             // 
             // MainWindow
             // 
@@ -240,6 +263,7 @@ namespace XenAdmin
             this.Controls.Add(this.MainMenuBar);
             this.MainMenuStrip = this.MainMenuBar;
             this.Name = "MainWindow";
+            this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = Messages.XENCENTER;
             this.TheSplitContainer.Panel1.ResumeLayout(false);
             this.TheSplitContainer.Panel2.ResumeLayout(false);

@@ -36,9 +36,45 @@ namespace XenAdmin {
             }
         }
         
+        internal static string ACTIVATING_DISK {
+            get {
+                return ResourceManager.GetString("ACTIVATING_DISK", resourceCulture);
+            }
+        }
+        
         internal static string CONNECTING_FAILED {
             get {
                 return ResourceManager.GetString("CONNECTING_FAILED", resourceCulture);
+            }
+        }
+        
+        internal static string CREATING_DISK {
+            get {
+                return ResourceManager.GetString("CREATING_DISK", resourceCulture);
+            }
+        }
+        
+        internal static string DEACTIVATE {
+            get {
+                return ResourceManager.GetString("DEACTIVATE", resourceCulture);
+            }
+        }
+        
+        internal static string DEACTIVATING_DISK {
+            get {
+                return ResourceManager.GetString("DEACTIVATING_DISK", resourceCulture);
+            }
+        }
+        
+        internal static string DELETING_DISK {
+            get {
+                return ResourceManager.GetString("DELETING_DISK", resourceCulture);
+            }
+        }
+        
+        internal static string DESCRIPTION {
+            get {
+                return ResourceManager.GetString("DESCRIPTION", resourceCulture);
             }
         }
         
@@ -54,9 +90,87 @@ namespace XenAdmin {
             }
         }
         
+        internal static string NAME {
+            get {
+                return ResourceManager.GetString("NAME", resourceCulture);
+            }
+        }
+        
+        internal static string NEWDISK_NAME_AND_SR {
+            get {
+                return ResourceManager.GetString("NEWDISK_NAME_AND_SR", resourceCulture);
+            }
+        }
+        
+        internal static string NEWDISK_SIZE_GB {
+            get {
+                return ResourceManager.GetString("NEWDISK_SIZE_GB", resourceCulture);
+            }
+        }
+        
+        internal static string NEWDISK_TITLE {
+            get {
+                return ResourceManager.GetString("NEWDISK_TITLE", resourceCulture);
+            }
+        }
+        
+        internal static string NO {
+            get {
+                return ResourceManager.GetString("NO", resourceCulture);
+            }
+        }
+        
+        internal static string OK {
+            get {
+                return ResourceManager.GetString("OK", resourceCulture);
+            }
+        }
+        
+        internal static string SIZE {
+            get {
+                return ResourceManager.GetString("SIZE", resourceCulture);
+            }
+        }
+        
+        internal static string SIZE_GB {
+            get {
+                return ResourceManager.GetString("SIZE_GB", resourceCulture);
+            }
+        }
+        
+        internal static string SRPANEL_ACTIVE {
+            get {
+                return ResourceManager.GetString("SRPANEL_ACTIVE", resourceCulture);
+            }
+        }
+        
+        internal static string STORAGE {
+            get {
+                return ResourceManager.GetString("STORAGE", resourceCulture);
+            }
+        }
+        
+        internal static string STORAGEPAGE_ADD {
+            get {
+                return ResourceManager.GetString("STORAGEPAGE_ADD", resourceCulture);
+            }
+        }
+        
+        internal static string STORAGEPAGE_DELETE {
+            get {
+                return ResourceManager.GetString("STORAGEPAGE_DELETE", resourceCulture);
+            }
+        }
+        
         internal static string XENCENTER {
             get {
                 return ResourceManager.GetString("XENCENTER", resourceCulture);
+            }
+        }
+        
+        internal static string YES {
+            get {
+                return ResourceManager.GetString("YES", resourceCulture);
             }
         }
     }

@@ -74,3 +74,27 @@ namespace XenAdmin.Actions
         }
     }
 }
+
+namespace XenAdmin.Actions
+{
+    /// <summary>
+    /// Runs a delegate with the connection's session.
+    /// </summary>
+    public class DelegatedAsyncAction : AsyncAction
+    {
+        public delegate void ActionDelegate(Session session);
+
+        private readonly ActionDelegate invoker;
+
+        public DelegatedAsyncAction(XenConnection connection, string title, ActionDelegate invoker)
+            : base(connection, title)
+        {
+            this.invoker = invoker;
+        }
+
+        protected override void Run()
+        {
+            invoker(Session);
+        }
+    }
+}

@@ -113,9 +113,13 @@ namespace XenAdmin.Network
         public Collection<Host> Host { get { return Get<Host>(); } }
         public Collection<VM> VM { get { return Get<VM>(); } }
         public Collection<VM_guest_metrics> VM_guest_metrics { get { return Get<VM_guest_metrics>(); } }
+        public Collection<SR> SR { get { return Get<SR>(); } }
+        public Collection<VDI> VDI { get { return Get<VDI>(); } }
+        public Collection<VBD> VBD { get { return Get<VBD>(); } }
 
         public XenModelObject<Pool>[] Pools { get { return Pool.ToArray(); } }
         public XenModelObject<Host>[] Hosts { get { return Host.ToArray(); } }
         public XenModelObject<VM>[] VMs { get { return VM.ToArray(); } }
+        public XenModelObject<SR>[] SRs { get { return SR.ToArray(); } }
     }
 }

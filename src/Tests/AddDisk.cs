@@ -53,14 +53,17 @@ namespace XenAdmin.Tests
                     NewDiskDialog.TheNewDiskDialog.DiskSizeNumericUpDown.Value = decimal.Parse(diskSize);
                 if (!string.IsNullOrEmpty(srName))
                 {
-                    // Every SR in the list is visited, so if several servers share the name, the
-                    // last match is the one selected.
+                    // The SRs are visited in list order, and the first one with the name stays
+                    // selected.
                     for (int i = 0; i < NewDiskDialog.TheNewDiskDialog.SrListBox.srListBox.Items.Count; i++)
                     {
                         NewDiskDialog.TheNewDiskDialog.SrListBox.srListBox.SelectedIndex = i;
                         XenAdmin.Model.XenModelObject<SR> sr = NewDiskDialog.TheNewDiskDialog.SrListBox.SR;
                         if (sr.Server.Name == srName)
+                        {
                             NewDiskDialog.TheNewDiskDialog.SrListBox.selectSRorNone(sr);
+                            break;
+                        }
                     }
                 }
                 NewDiskDialog.TheNewDiskDialog.OkButton.PerformClick();

@@ -41,6 +41,7 @@ namespace XenAPI
         public XenRef<Host> affinity { get { return Get<XenRef<Host>>(); } set { Set(value); } }
         public XenRef<VM_guest_metrics> guest_metrics { get { return Get<XenRef<VM_guest_metrics>>(); } set { Set(value); } }
         public Dictionary<string, vm_operations> current_operations { get { return Get<Dictionary<string, vm_operations>>(); } set { Set(value); } }
+        public List<XenRef<VBD>> VBDs { get { return Get<List<XenRef<VBD>>>(); } set { Set(value); } }
 
         public static void set_name_label(Session session, string vm, string value)
         {
@@ -58,5 +59,109 @@ namespace XenAPI
     {
         public bool PV_drivers_installed { get { return Get<bool>(); } set { Set(value); } }
         public Dictionary<string, string> networks { get { return Get<Dictionary<string, string>>(); } set { Set(value); } }
+    }
+}
+
+namespace XenAPI
+{
+    public enum vbd_type { CD, Disk }
+
+    public class SR : XenObject<SR>
+    {
+        public string uuid { get { return Get<string>(); } set { Set(value); } }
+        public string name_label { get { return Get<string>(); } set { Set(value); } }
+        public string name_description { get { return Get<string>(); } set { Set(value); } }
+        public string type { get { return Get<string>(); } set { Set(value); } }
+        public string content_type { get { return Get<string>(); } set { Set(value); } }
+        public bool shared { get { return Get<bool>(); } set { Set(value); } }
+        public long physical_size { get { return Get<long>(); } set { Set(value); } }
+        public List<XenRef<VDI>> VDIs { get { return Get<List<XenRef<VDI>>>(); } set { Set(value); } }
+        public List<XenRef<PBD>> PBDs { get { return Get<List<XenRef<PBD>>>(); } set { Set(value); } }
+
+        public string Name
+        {
+            get { return name_label; }
+        }
+
+        /// <summary>
+        /// True when no host has the SR plugged.
+        /// </summary>
+        public bool IsDetached
+        {
+            get { return Connection == null || !Connection.ResolveAll(PBDs).Exists(pbd => pbd.Server.currently_attached); }
+        }
+    }
+
+    public class PBD : XenObject<PBD>
+    {
+        public XenRef<Host> host { get { return Get<XenRef<Host>>(); } set { Set(value); } }
+        public XenRef<SR> SR { get { return Get<XenRef<SR>>(); } set { Set(value); } }
+        public bool currently_attached { get { return Get<bool>(); } set { Set(value); } }
+    }
+
+    public class VDI : XenObject<VDI>
+    {
+        public string uuid { get { return Get<string>(); } set { Set(value); } }
+        public string name_label { get { return Get<string>(); } set { Set(value); } }
+        public string name_description { get { return Get<string>(); } set { Set(value); } }
+        public XenRef<SR> SR { get { return Get<XenRef<SR>>(); } set { Set(value); } }
+        public long virtual_size { get { return Get<long>(); } set { Set(value); } }
+        public List<XenRef<VBD>> VBDs { get { return Get<List<XenRef<VBD>>>(); } set { Set(value); } }
+
+        public static XenRef<VDI> create(Session session, VDI record)
+        {
+            StandInServer.Get<SR>(session, record.SR);
+            return StandInServer.Create(session, record);
+        }
+
+        /// <summary>
+        /// Refused while a VBD of the disk is attached.
+        /// </summary>
+        public static void destroy(Session session, string vdi)
+        {
+            foreach (XenRef<VBD> vbd in StandInServer.Get<VDI>(session, vdi).VBDs)
+                if (StandInServer.Get<VBD>(session, vbd).currently_attached)
+                    throw new Failure("VDI_IN_USE", "The disk is in use.");
+            StandInServer.Destroy<VDI>(session, vdi);
+        }
+    }
+
+    public class VBD : XenObject<VBD>
+    {
+        public string uuid { get { return Get<string>(); } set { Set(value); } }
+        public XenRef<VM> VM { get { return Get<XenRef<VM>>(); } set { Set(value); } }
+        public XenRef<VDI> VDI { get { return Get<XenRef<VDI>>(); } set { Set(value); } }
+        public string userdevice { get { return Get<string>(); } set { Set(value); } }
+        public vbd_type type { get { return Get<vbd_type>(); } set { Set(value); } }
+        public bool currently_attached { get { return Get<bool>(); } set { Set(value); } }
+
+        public static XenRef<VBD> create(Session session, VBD record)
+        {
+            StandInServer.Get<VM>(session, record.VM);
+            StandInServer.Get<VDI>(session, record.VDI);
+            return StandInServer.Create(session, record);
+        }
+
+        /// <summary>
+        /// Plugging needs a running VM.
+        /// </summary>
+        public static void plug(Session session, string vbd)
+        {
+            if (StandInServer.Get<VM>(session, StandInServer.Get<VBD>(session, vbd).VM).power_state != vm_power_state.Running)
+                throw new Failure("VM_BAD_POWER_STATE", "The VM is not running.");
+            StandInServer.Modify<VBD>(session, vbd, r => r.currently_attached = true);
+        }
+
+        public static void unplug(Session session, string vbd)
+        {
+            StandInServer.Modify<VBD>(session, vbd, r => r.currently_attached = false);
+        }
+
+        public static void destroy(Session session, string vbd)
+        {
+            if (StandInServer.Get<VBD>(session, vbd).currently_attached)
+                throw new Failure("DEVICE_ALREADY_ATTACHED", "The disk is still attached.");
+            StandInServer.Destroy<VBD>(session, vbd);
+        }
     }
 }

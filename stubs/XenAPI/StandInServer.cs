@@ -101,6 +101,36 @@ namespace XenAPI
                     }
                     records[record.ServerOpaqueRef] = record;
                 }
+                foreach (IXenObject record in records.Values.ToList())
+                    Link(record, true);
+            }
+        }
+
+        /// <summary>
+        /// Keeps the derived ref lists: a record whose field refers to another record is listed in
+        /// that record's list named after its class (a VBD's VM lists it in VM.VBDs).
+        /// </summary>
+        private static void Link(IXenObject record, bool add)
+        {
+            foreach (PropertyInfo p in record.GetType().GetProperties())
+            {
+                IXenObject target;
+                object value = p.GetValue(record, null);
+                if (value == null || !p.PropertyType.IsGenericType || p.PropertyType.GetGenericTypeDefinition() != typeof(XenRef<>)
+                    || !records.TryGetValue(value.ToString(), out target))
+                    continue;
+                PropertyInfo list = target.GetType().GetProperty(record.GetType().Name + "s");
+                if (list == null)
+                    continue;
+                IList refs = (IList)Activator.CreateInstance(list.PropertyType, list.GetValue(target, null));
+                object reference = Activator.CreateInstance(list.PropertyType.GetGenericArguments()[0], record.ServerOpaqueRef);
+                if (add)
+                    refs.Add(reference);
+                else
+                    refs.Remove(reference);
+                list.SetValue(target, refs, null);
+                if (sessions.Count > 0)
+                    Queue("mod", target);
             }
         }
 
@@ -241,6 +271,7 @@ namespace XenAPI
                     uuid.SetValue(record, Guid.NewGuid().ToString(), null);
                 records[record.ServerOpaqueRef] = record;
                 Queue("add", record);
+                Link(record, true);
                 return new XenRef<T>(record.ServerOpaqueRef);
             }
         }
@@ -250,8 +281,10 @@ namespace XenAPI
             lock (sync)
             {
                 T record = Get<T>(session, opaqueRef);
+                Link(record, false);
                 change(record);
                 Queue("mod", record);
+                Link(record, true);
             }
         }
 
@@ -260,6 +293,7 @@ namespace XenAPI
             lock (sync)
             {
                 T record = Get<T>(session, opaqueRef);
+                Link(record, false);
                 records.Remove(opaqueRef);
                 Queue("del", record);
             }
