@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using XenAPI;
 using XenAdmin.Controls;
 using XenAdmin.Core;
+using XenAdmin.Dialogs;
 using XenAdmin.Model;
 using XenAdmin.Network;
 using XenAdmin.SettingsPanels;
@@ -97,6 +98,14 @@ namespace XenAdmin
         {
             IXenModelObject o = GetXenModelObject(treeView.SelectedNode);
             VMStoragePage.XenModelObject = o;
+            PoolPropertiesToolStripMenuItem.Enabled = o is XenModelObject<Pool>;
+        }
+
+        private void PoolPropertiesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            XenModelObject<Pool> pool = GetXenModelObject(treeView.SelectedNode) as XenModelObject<Pool>;
+            if (pool != null)
+                new PropertiesDialog(pool).ShowDialog(this);
         }
 
         /// <summary>
@@ -189,6 +198,8 @@ namespace XenAdmin
         public MenuStrip MainMenuBar;
         public ToolStripMenuItem FileToolStripMenuItem;
         public ToolStripMenuItem ExitToolStripMenuItem;
+        public ToolStripMenuItem PoolToolStripMenuItem;
+        public ToolStripMenuItem PoolPropertiesToolStripMenuItem;
         public SplitContainer TheSplitContainer;
         public VirtualTreeView treeView;
         public TabControl TheTabControl;
@@ -200,6 +211,8 @@ namespace XenAdmin
             this.MainMenuBar = new MenuStrip();
             this.FileToolStripMenuItem = new ToolStripMenuItem();
             this.ExitToolStripMenuItem = new ToolStripMenuItem();
+            this.PoolToolStripMenuItem = new ToolStripMenuItem();
+            this.PoolPropertiesToolStripMenuItem = new ToolStripMenuItem();
             this.TheSplitContainer = new SplitContainer();
             this.treeView = new VirtualTreeView();
             this.TheTabControl = new TabControl();
@@ -213,6 +226,7 @@ namespace XenAdmin
             // MainMenuBar
             // 
             this.MainMenuBar.Items.Add(this.FileToolStripMenuItem);
+            this.MainMenuBar.Items.Add(this.PoolToolStripMenuItem);
             this.MainMenuBar.Name = "MainMenuBar";
             // 
             // FileToolStripMenuItem
@@ -226,6 +240,19 @@ namespace XenAdmin
             this.ExitToolStripMenuItem.Name = "ExitToolStripMenuItem";
             this.ExitToolStripMenuItem.Text = Messages.MAINWINDOW_EXIT;
             this.ExitToolStripMenuItem.Click += delegate { Close(); };
+            // 
+            // PoolToolStripMenuItem
+            // 
+            this.PoolToolStripMenuItem.DropDownItems.Add(this.PoolPropertiesToolStripMenuItem);
+            this.PoolToolStripMenuItem.Name = "PoolToolStripMenuItem";
+            this.PoolToolStripMenuItem.Text = Messages.MAINWINDOW_POOL;
+            // 
+            // PoolPropertiesToolStripMenuItem
+            // 
+            this.PoolPropertiesToolStripMenuItem.Enabled = false;
+            this.PoolPropertiesToolStripMenuItem.Name = "PoolPropertiesToolStripMenuItem";
+            this.PoolPropertiesToolStripMenuItem.Text = Messages.MAINWINDOW_PROPERTIES;
+            this.PoolPropertiesToolStripMenuItem.Click += new EventHandler(this.PoolPropertiesToolStripMenuItem_Click);
             // 
             // TheSplitContainer
             // 

@@ -78,6 +78,12 @@ namespace XenAdmin {
             }
         }
         
+        internal static string HIGH_AVAILABILITY {
+            get {
+                return ResourceManager.GetString("HIGH_AVAILABILITY", resourceCulture);
+            }
+        }
+        
         internal static string MAINWINDOW_EXIT {
             get {
                 return ResourceManager.GetString("MAINWINDOW_EXIT", resourceCulture);
@@ -87,6 +93,18 @@ namespace XenAdmin {
         internal static string MAINWINDOW_FILE {
             get {
                 return ResourceManager.GetString("MAINWINDOW_FILE", resourceCulture);
+            }
+        }
+        
+        internal static string MAINWINDOW_POOL {
+            get {
+                return ResourceManager.GetString("MAINWINDOW_POOL", resourceCulture);
+            }
+        }
+        
+        internal static string MAINWINDOW_PROPERTIES {
+            get {
+                return ResourceManager.GetString("MAINWINDOW_PROPERTIES", resourceCulture);
             }
         }
         
@@ -123,6 +141,18 @@ namespace XenAdmin {
         internal static string OK {
             get {
                 return ResourceManager.GetString("OK", resourceCulture);
+            }
+        }
+        
+        internal static string PROPERTIES_TITLE {
+            get {
+                return ResourceManager.GetString("PROPERTIES_TITLE", resourceCulture);
+            }
+        }
+        
+        internal static string SAVING_PROPERTIES {
+            get {
+                return ResourceManager.GetString("SAVING_PROPERTIES", resourceCulture);
             }
         }
         

@@ -23,6 +23,7 @@ namespace XenAdmin.Tests
             Program.Connections.Clear();
             Program.History.Clear();
             Program.RunInAutomatedTestMode = false;
+            Program.ForcedExiting = false;
             Program.MainWindow = null;
             thread = new Thread(() => Program.Main(new[] { "host=localhost", "username=root", "password=" + password }));
             thread.SetApartmentState(ApartmentState.STA);
@@ -39,6 +40,18 @@ namespace XenAdmin.Tests
         public MainWindow Window
         {
             get { return Program.MainWindow; }
+        }
+
+        /// <summary>
+        /// Points the runtests globals at this window, with the given parameters.
+        /// </summary>
+        public void UseInAutomatedTests(System.Collections.Generic.Dictionary<string, string> parameters)
+        {
+            AutomatedTests.MainWindow = Window;
+            AutomatedTests.Tree = Window.treeView;
+            AutomatedTests.Tabs = Window.TheTabControl;
+            AutomatedTests.log = log4net.LogManager.GetLogger(typeof(Driver));
+            AutomatedTests.TestParameters = parameters;
         }
 
         public T Ui<T>(Func<T> f)

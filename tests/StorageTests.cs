@@ -14,18 +14,6 @@ namespace XenAdmin.Tests
             Assert.All(results, r => Assert.Equal("Pass", r[1]));
         }
 
-        /// <summary>
-        /// Points the runtests globals at the window that the driver started.
-        /// </summary>
-        public static void UseWindow(Driver d, Dictionary<string, string> parameters)
-        {
-            AutomatedTests.MainWindow = d.Window;
-            AutomatedTests.Tree = d.Window.treeView;
-            AutomatedTests.Tabs = d.Window.TheTabControl;
-            AutomatedTests.log = log4net.LogManager.GetLogger(typeof(StorageTests));
-            AutomatedTests.TestParameters = parameters;
-        }
-
         private static string[] Row(Driver d, int index)
         {
             return d.Ui(() => d.Window.VMStoragePage.TheHeaderListBox.DataGridViewObject.Rows[index].Cells
@@ -37,7 +25,7 @@ namespace XenAdmin.Tests
         {
             using (Driver d = new Driver())
             {
-                UseWindow(d, new Dictionary<string, string> { { "disk_size", "2" }, { "sr_name", "AutoTestSR" } });
+                d.UseInAutomatedTests(new Dictionary<string, string> { { "disk_size", "2" }, { "sr_name", "AutoTestSR" } });
                 new AddDisk().Run();
                 Assert.Equal(new[] { "AutoTestDisk", "Test Disk created by Automated Test", "AutoTestSR", "2 GB", "Yes" }, Row(d, 1));
             }
@@ -48,7 +36,7 @@ namespace XenAdmin.Tests
         {
             using (Driver d = new Driver())
             {
-                UseWindow(d, new Dictionary<string, string>());
+                d.UseInAutomatedTests(new Dictionary<string, string>());
                 d.Ui(() => AutomatedTests.SelectNodeByName("AutoTestVM"));
                 d.Ui(() => d.Window.VMStoragePage.TheHeaderListBox.SelectedIndex = 0);
                 Assert.False(d.Ui(() => d.Window.VMStoragePage.DeleteDriveButton.Enabled));

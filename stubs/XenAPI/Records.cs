@@ -15,6 +15,21 @@ namespace XenAPI
         public string name_label { get { return Get<string>(); } set { Set(value); } }
         public string name_description { get { return Get<string>(); } set { Set(value); } }
         public XenRef<Host> master { get { return Get<XenRef<Host>>(); } set { Set(value); } }
+        public bool HAEnabled { get { return Get<bool>(); } set { Set(value); } }
+        public bool HAAllowOvercommitting { get { return Get<bool>(); } set { Set(value); } }
+        public long HAToleratedHostFailures { get { return Get<long>(); } set { Set(value); } }
+
+        public static void enable_ha(Session session)
+        {
+            foreach (Pool pool in StandInServer.All<Pool>(session))
+                StandInServer.Modify<Pool>(session, pool.ServerOpaqueRef, r => r.HAEnabled = true);
+        }
+
+        public static void disable_ha(Session session)
+        {
+            foreach (Pool pool in StandInServer.All<Pool>(session))
+                StandInServer.Modify<Pool>(session, pool.ServerOpaqueRef, r => r.HAEnabled = false);
+        }
     }
 
     public class Host : XenObject<Host>
