@@ -9,6 +9,7 @@ using XenAdmin.Dialogs;
 using XenAdmin.Model;
 using XenAdmin.Network;
 using XenAdmin.SettingsPanels;
+using XenAdmin.Wizards;
 
 namespace XenAdmin
 {
@@ -99,6 +100,45 @@ namespace XenAdmin
             IXenModelObject o = GetXenModelObject(treeView.SelectedNode);
             VMStoragePage.XenModelObject = o;
             PoolPropertiesToolStripMenuItem.Enabled = o is XenModelObject<Pool>;
+            NewSRToolStripMenuItem.Enabled = o != null;
+        }
+
+        private void NewSRToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            XenConnection connection = SelectedXenConnection;
+            if (connection != null)
+                ShowPerConnectionWizard(connection, new NewSRWizard(connection));
+        }
+
+        private readonly Dictionary<string, Form> openWizards = new Dictionary<string, Form>();
+
+        /// <summary>
+        /// Shows the wizard modeless, unless one of its kind is open for the same key: then that
+        /// one comes to the front instead.
+        /// </summary>
+        private void ShowWizard(string key, Form wizard)
+        {
+            key = wizard.GetType().Name + ":" + key;
+            Form open;
+            if (openWizards.TryGetValue(key, out open) && !open.IsDisposed)
+            {
+                wizard.Dispose();
+                open.BringToFront();
+                return;
+            }
+            openWizards[key] = wizard;
+            wizard.FormClosed += delegate { openWizards.Remove(key); };
+            wizard.Show(this);
+        }
+
+        public void ShowPerConnectionWizard(XenConnection connection, Form wizard)
+        {
+            ShowWizard(connection.Hostname, wizard);
+        }
+
+        public void ShowPerVMWizard(string uuid, Form wizard)
+        {
+            ShowWizard(uuid, wizard);
         }
 
         private void PoolPropertiesToolStripMenuItem_Click(object sender, EventArgs e)
@@ -200,6 +240,8 @@ namespace XenAdmin
         public ToolStripMenuItem ExitToolStripMenuItem;
         public ToolStripMenuItem PoolToolStripMenuItem;
         public ToolStripMenuItem PoolPropertiesToolStripMenuItem;
+        public ToolStripMenuItem StorageToolStripMenuItem;
+        public ToolStripMenuItem NewSRToolStripMenuItem;
         public SplitContainer TheSplitContainer;
         public VirtualTreeView treeView;
         public TabControl TheTabControl;
@@ -213,6 +255,8 @@ namespace XenAdmin
             this.ExitToolStripMenuItem = new ToolStripMenuItem();
             this.PoolToolStripMenuItem = new ToolStripMenuItem();
             this.PoolPropertiesToolStripMenuItem = new ToolStripMenuItem();
+            this.StorageToolStripMenuItem = new ToolStripMenuItem();
+            this.NewSRToolStripMenuItem = new ToolStripMenuItem();
             this.TheSplitContainer = new SplitContainer();
             this.treeView = new VirtualTreeView();
             this.TheTabControl = new TabControl();
@@ -227,6 +271,7 @@ namespace XenAdmin
             // 
             this.MainMenuBar.Items.Add(this.FileToolStripMenuItem);
             this.MainMenuBar.Items.Add(this.PoolToolStripMenuItem);
+            this.MainMenuBar.Items.Add(this.StorageToolStripMenuItem);
             this.MainMenuBar.Name = "MainMenuBar";
             // 
             // FileToolStripMenuItem
@@ -253,6 +298,19 @@ namespace XenAdmin
             this.PoolPropertiesToolStripMenuItem.Name = "PoolPropertiesToolStripMenuItem";
             this.PoolPropertiesToolStripMenuItem.Text = Messages.MAINWINDOW_PROPERTIES;
             this.PoolPropertiesToolStripMenuItem.Click += new EventHandler(this.PoolPropertiesToolStripMenuItem_Click);
+            // 
+            // StorageToolStripMenuItem
+            // 
+            this.StorageToolStripMenuItem.DropDownItems.Add(this.NewSRToolStripMenuItem);
+            this.StorageToolStripMenuItem.Name = "StorageToolStripMenuItem";
+            this.StorageToolStripMenuItem.Text = Messages.MAINWINDOW_STORAGE;
+            // 
+            // NewSRToolStripMenuItem
+            // 
+            this.NewSRToolStripMenuItem.Enabled = false;
+            this.NewSRToolStripMenuItem.Name = "NewSRToolStripMenuItem";
+            this.NewSRToolStripMenuItem.Text = Messages.MAINWINDOW_NEW_SR;
+            this.NewSRToolStripMenuItem.Click += new EventHandler(this.NewSRToolStripMenuItem_Click);
             // 
             // TheSplitContainer
             // 

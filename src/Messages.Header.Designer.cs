@@ -36,6 +36,24 @@ namespace XenAdmin {
             }
         }
         
+        internal static string ACTION_SR_CREATING {
+            get {
+                return ResourceManager.GetString("ACTION_SR_CREATING", resourceCulture);
+            }
+        }
+        
+        internal static string ACTION_SR_INTRODUCING {
+            get {
+                return ResourceManager.GetString("ACTION_SR_INTRODUCING", resourceCulture);
+            }
+        }
+        
+        internal static string ACTION_SR_REATTACHING {
+            get {
+                return ResourceManager.GetString("ACTION_SR_REATTACHING", resourceCulture);
+            }
+        }
+        
         internal static string ACTIVATING_DISK {
             get {
                 return ResourceManager.GetString("ACTIVATING_DISK", resourceCulture);
@@ -96,6 +114,12 @@ namespace XenAdmin {
             }
         }
         
+        internal static string MAINWINDOW_NEW_SR {
+            get {
+                return ResourceManager.GetString("MAINWINDOW_NEW_SR", resourceCulture);
+            }
+        }
+        
         internal static string MAINWINDOW_POOL {
             get {
                 return ResourceManager.GetString("MAINWINDOW_POOL", resourceCulture);
@@ -105,6 +129,12 @@ namespace XenAdmin {
         internal static string MAINWINDOW_PROPERTIES {
             get {
                 return ResourceManager.GetString("MAINWINDOW_PROPERTIES", resourceCulture);
+            }
+        }
+        
+        internal static string MAINWINDOW_STORAGE {
+            get {
+                return ResourceManager.GetString("MAINWINDOW_STORAGE", resourceCulture);
             }
         }
         
@@ -129,6 +159,156 @@ namespace XenAdmin {
         internal static string NEWDISK_TITLE {
             get {
                 return ResourceManager.GetString("NEWDISK_TITLE", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_AGGREGATE {
+            get {
+                return ResourceManager.GetString("NEWSR_AGGREGATE", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_CIFS_ISO_BLURB {
+            get {
+                return ResourceManager.GetString("NEWSR_CIFS_ISO_BLURB", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_EQUALLOGIC_BLURB {
+            get {
+                return ResourceManager.GetString("NEWSR_EQUALLOGIC_BLURB", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_EQUALLOGIC_REQUIRES_ORLANDO {
+            get {
+                return ResourceManager.GetString("NEWSR_EQUALLOGIC_REQUIRES_ORLANDO", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_FIBRECHANNEL_REQUIRES_ORLANDO {
+            get {
+                return ResourceManager.GetString("NEWSR_FIBRECHANNEL_REQUIRES_ORLANDO", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_HBA_BLURB {
+            get {
+                return ResourceManager.GetString("NEWSR_HBA_BLURB", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_ISCSI_BLURB {
+            get {
+                return ResourceManager.GetString("NEWSR_ISCSI_BLURB", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_LOCATION {
+            get {
+                return ResourceManager.GetString("NEWSR_LOCATION", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_LOCATION_HEADING {
+            get {
+                return ResourceManager.GetString("NEWSR_LOCATION_HEADING", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_MULTI_POOL_WARNING {
+            get {
+                return ResourceManager.GetString("NEWSR_MULTI_POOL_WARNING", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_NETAPP_BLURB {
+            get {
+                return ResourceManager.GetString("NEWSR_NETAPP_BLURB", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_NETAPP_REQUIRES_MIAMI {
+            get {
+                return ResourceManager.GetString("NEWSR_NETAPP_REQUIRES_MIAMI", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_NFS_BLURB {
+            get {
+                return ResourceManager.GetString("NEWSR_NFS_BLURB", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_NFS_ISO_BLURB {
+            get {
+                return ResourceManager.GetString("NEWSR_NFS_ISO_BLURB", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_PASSWORD {
+            get {
+                return ResourceManager.GetString("NEWSR_PASSWORD", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_SCSI_ID {
+            get {
+                return ResourceManager.GetString("NEWSR_SCSI_ID", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_SERVER {
+            get {
+                return ResourceManager.GetString("NEWSR_SERVER", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_SERVER_PATH {
+            get {
+                return ResourceManager.GetString("NEWSR_SERVER_PATH", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_SHARE {
+            get {
+                return ResourceManager.GetString("NEWSR_SHARE", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_STORAGE_POOL {
+            get {
+                return ResourceManager.GetString("NEWSR_STORAGE_POOL", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_TARGET {
+            get {
+                return ResourceManager.GetString("NEWSR_TARGET", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_TARGET_IQN {
+            get {
+                return ResourceManager.GetString("NEWSR_TARGET_IQN", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_TEXT {
+            get {
+                return ResourceManager.GetString("NEWSR_TEXT", resourceCulture);
+            }
+        }
+        
+        internal static string NEWSR_USERNAME {
+            get {
+                return ResourceManager.GetString("NEWSR_USERNAME", resourceCulture);
+            }
+        }
+        
+        internal static string NEW_SR_CONNECTION_LOST {
+            get {
+                return ResourceManager.GetString("NEW_SR_CONNECTION_LOST", resourceCulture);
             }
         }
         
@@ -189,6 +369,42 @@ namespace XenAdmin {
         internal static string STORAGEPAGE_DELETE {
             get {
                 return ResourceManager.GetString("STORAGEPAGE_DELETE", resourceCulture);
+            }
+        }
+        
+        internal static string UPSELL_BLURB_ENHANCEDSR {
+            get {
+                return ResourceManager.GetString("UPSELL_BLURB_ENHANCEDSR", resourceCulture);
+            }
+        }
+        
+        internal static string UPSELL_BUY {
+            get {
+                return ResourceManager.GetString("UPSELL_BUY", resourceCulture);
+            }
+        }
+        
+        internal static string UPSELL_LEARN_MORE {
+            get {
+                return ResourceManager.GetString("UPSELL_LEARN_MORE", resourceCulture);
+            }
+        }
+        
+        internal static string WIZARD_FINISH {
+            get {
+                return ResourceManager.GetString("WIZARD_FINISH", resourceCulture);
+            }
+        }
+        
+        internal static string WIZARD_NEXT {
+            get {
+                return ResourceManager.GetString("WIZARD_NEXT", resourceCulture);
+            }
+        }
+        
+        internal static string WIZARD_PREVIOUS {
+            get {
+                return ResourceManager.GetString("WIZARD_PREVIOUS", resourceCulture);
             }
         }
         

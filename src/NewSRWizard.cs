@@ -10,6 +10,7 @@ using XenAdmin.Dialogs;
 using XenAdmin.Network;
 using XenAdmin.Model;
 using XenAPI;
+using XenAdmin.Wizards;
 using XenAdmin.Wizards.NewSRWizard_Pages;
 using System.Drawing;
 

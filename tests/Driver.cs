@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -90,6 +91,15 @@ namespace XenAdmin.Tests
         /// </summary>
         public string CloseMessageBox()
         {
+            return AnswerMessageBox(DialogResult.None);
+        }
+
+        /// <summary>
+        /// Clicks the message box's button with the given result (None closes it) and returns its
+        /// text.
+        /// </summary>
+        public string AnswerMessageBox(DialogResult answer)
+        {
             Form box = null;
             Wait(() =>
             {
@@ -100,14 +110,34 @@ namespace XenAdmin.Tests
             });
             // Mono's message box draws its text itself, from this field.
             string text = (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box);
-            Ui(() => box.Close());
+            Ui(() =>
+            {
+                foreach (Control c in box.Controls)
+                {
+                    Button button = c as Button;
+                    if (answer != DialogResult.None && button != null && button.Text.Replace("&", "") == answer.ToString())
+                    {
+                        button.PerformClick();
+                        return;
+                    }
+                }
+                box.Close();
+            });
             return text;
         }
 
         public void Dispose()
         {
             if (Window != null && Window.IsHandleCreated)
-                Ui(() => Window.Close());
+            {
+                Ui(() =>
+                {
+                    foreach (Form f in new System.Collections.Generic.List<Form>(Application.OpenForms.Cast<Form>()))
+                        if (f != Window)
+                            f.Close();
+                    Window.Close();
+                });
+            }
             thread.Join(10000);
         }
     }

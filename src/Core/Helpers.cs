@@ -37,6 +37,41 @@ namespace XenAdmin.Core
             return pool == null ? null : connection.Resolve(pool.Server.master);
         }
 
+        private static bool VersionAtLeast(XenConnection connection, string threshold)
+        {
+            XenModelObject<Host> master = GetMaster(connection);
+            string version;
+            return master != null && master.Server.software_version.TryGetValue("product_version", out version)
+                && new Version(version) >= new Version(threshold);
+        }
+
+        /// <summary>
+        /// The master is at version 4.1 or later.
+        /// </summary>
+        public static bool MiamiOrGreater(XenConnection connection)
+        {
+            return VersionAtLeast(connection, "4.1");
+        }
+
+        /// <summary>
+        /// The master is at version 5.0 or later.
+        /// </summary>
+        public static bool OrlandoOrGreater(XenConnection connection)
+        {
+            return VersionAtLeast(connection, "5.0");
+        }
+
+        /// <summary>
+        /// True when a host of the connection has the restriction.
+        /// </summary>
+        public static bool FeatureForbidden(XenConnection connection, Predicate<Host> restricted)
+        {
+            foreach (XenModelObject<Host> host in connection.XenModelObjectCollection.Hosts)
+                if (restricted(host.Server))
+                    return true;
+            return false;
+        }
+
         /// <summary>
         /// Compares strings with runs of digits compared as numbers: "vm2" before "vm10".
         /// </summary>

@@ -114,6 +114,7 @@ namespace XenAdmin.Network
         public Collection<VM> VM { get { return Get<VM>(); } }
         public Collection<VM_guest_metrics> VM_guest_metrics { get { return Get<VM_guest_metrics>(); } }
         public Collection<SR> SR { get { return Get<SR>(); } }
+        public Collection<SM> SM { get { return Get<SM>(); } }
         public Collection<VDI> VDI { get { return Get<VDI>(); } }
         public Collection<VBD> VBD { get { return Get<VBD>(); } }
 
