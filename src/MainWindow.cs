@@ -99,6 +99,13 @@ namespace XenAdmin
         {
             IXenModelObject o = GetXenModelObject(treeView.SelectedNode);
             VMStoragePage.XenModelObject = o;
+            if (!(o is XenModelObject<Host> || o is XenModelObject<Pool> || o is XenModelObject<VM>))
+            {
+                NetworkPanel.TheHeaderListBox.ClearItems();
+                o = null;
+            }
+            NetworkPanel.XenModelObject = o;
+            NetworkPanel.BuildList();
             PoolPropertiesToolStripMenuItem.Enabled = o is XenModelObject<Pool>;
             NewSRToolStripMenuItem.Enabled = o != null;
         }
@@ -109,6 +116,11 @@ namespace XenAdmin
             if (connection != null)
                 ShowPerConnectionWizard(connection, new NewSRWizard(connection));
         }
+
+        /// <summary>
+        /// Whether the history of actions may be brought forward when an action starts.
+        /// </summary>
+        public bool AllowHistorySwitch = false;
 
         private readonly Dictionary<string, Form> openWizards = new Dictionary<string, Form>();
 
@@ -247,6 +259,8 @@ namespace XenAdmin
         public TabControl TheTabControl;
         public TabPage TabPageStorage;
         public VMStoragePage VMStoragePage;
+        public TabPage TabPageNetwork;
+        public NetworkPanel NetworkPanel;
 
         private void InitializeComponent()
         {
@@ -262,6 +276,8 @@ namespace XenAdmin
             this.TheTabControl = new TabControl();
             this.TabPageStorage = new TabPage();
             this.VMStoragePage = new VMStoragePage();
+            this.TabPageNetwork = new TabPage();
+            this.NetworkPanel = new NetworkPanel();
             this.TheSplitContainer.Panel1.SuspendLayout();
             this.TheSplitContainer.Panel2.SuspendLayout();
             this.TheSplitContainer.SuspendLayout();
@@ -333,6 +349,7 @@ namespace XenAdmin
             this.TheTabControl.Dock = DockStyle.Fill;
             this.TheTabControl.Name = "TheTabControl";
             this.TheTabControl.TabPages.Add(this.TabPageStorage);
+            this.TheTabControl.TabPages.Add(this.TabPageNetwork);
             // 
             // TabPageStorage
             // 
@@ -340,6 +357,13 @@ namespace XenAdmin
             this.TabPageStorage.Text = Messages.STORAGE;
             this.TabPageStorage.Controls.Add(this.VMStoragePage);
             this.VMStoragePage.Dock = DockStyle.Fill;
+            // 
+            // TabPageNetwork
+            // 
+            this.TabPageNetwork.Name = "TabPageNetwork";
+            this.TabPageNetwork.Text = Messages.NETWORK;
+            this.TabPageNetwork.Controls.Add(this.NetworkPanel);
+            this.NetworkPanel.Dock = DockStyle.Fill;
             // 
             // MainWindow
             // 

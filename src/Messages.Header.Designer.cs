@@ -36,6 +36,18 @@ namespace XenAdmin {
             }
         }
         
+        internal static string ACTION_NETWORK_CREATING {
+            get {
+                return ResourceManager.GetString("ACTION_NETWORK_CREATING", resourceCulture);
+            }
+        }
+        
+        internal static string ACTION_NETWORK_REMOVING {
+            get {
+                return ResourceManager.GetString("ACTION_NETWORK_REMOVING", resourceCulture);
+            }
+        }
+        
         internal static string ACTION_SR_CREATING {
             get {
                 return ResourceManager.GetString("ACTION_SR_CREATING", resourceCulture);
@@ -54,9 +66,27 @@ namespace XenAdmin {
             }
         }
         
+        internal static string ACTION_VIF_CREATING {
+            get {
+                return ResourceManager.GetString("ACTION_VIF_CREATING", resourceCulture);
+            }
+        }
+        
+        internal static string ACTION_VIF_REMOVING {
+            get {
+                return ResourceManager.GetString("ACTION_VIF_REMOVING", resourceCulture);
+            }
+        }
+        
         internal static string ACTIVATING_DISK {
             get {
                 return ResourceManager.GetString("ACTIVATING_DISK", resourceCulture);
+            }
+        }
+        
+        internal static string CONNECTED {
+            get {
+                return ResourceManager.GetString("CONNECTED", resourceCulture);
             }
         }
         
@@ -96,9 +126,39 @@ namespace XenAdmin {
             }
         }
         
+        internal static string DISCONNECTED {
+            get {
+                return ResourceManager.GetString("DISCONNECTED", resourceCulture);
+            }
+        }
+        
         internal static string HIGH_AVAILABILITY {
             get {
                 return ResourceManager.GetString("HIGH_AVAILABILITY", resourceCulture);
+            }
+        }
+        
+        internal static string HYPHEN {
+            get {
+                return ResourceManager.GetString("HYPHEN", resourceCulture);
+            }
+        }
+        
+        internal static string LINK_STATUS {
+            get {
+                return ResourceManager.GetString("LINK_STATUS", resourceCulture);
+            }
+        }
+        
+        internal static string MAC {
+            get {
+                return ResourceManager.GetString("MAC", resourceCulture);
+            }
+        }
+        
+        internal static string MAC_AUTOGENERATE {
+            get {
+                return ResourceManager.GetString("MAC_AUTOGENERATE", resourceCulture);
             }
         }
         
@@ -138,9 +198,57 @@ namespace XenAdmin {
             }
         }
         
+        internal static string MESSAGEBOX_NETWORK_DELETE {
+            get {
+                return ResourceManager.GetString("MESSAGEBOX_NETWORK_DELETE", resourceCulture);
+            }
+        }
+        
+        internal static string MESSAGEBOX_NETWORK_DELETE_TITLE {
+            get {
+                return ResourceManager.GetString("MESSAGEBOX_NETWORK_DELETE_TITLE", resourceCulture);
+            }
+        }
+        
         internal static string NAME {
             get {
                 return ResourceManager.GetString("NAME", resourceCulture);
+            }
+        }
+        
+        internal static string NETWORK {
+            get {
+                return ResourceManager.GetString("NETWORK", resourceCulture);
+            }
+        }
+        
+        internal static string NETWORKPANEL_AUTO {
+            get {
+                return ResourceManager.GetString("NETWORKPANEL_AUTO", resourceCulture);
+            }
+        }
+        
+        internal static string NETWORKPANEL_IP {
+            get {
+                return ResourceManager.GetString("NETWORKPANEL_IP", resourceCulture);
+            }
+        }
+        
+        internal static string NETWORKPANEL_LIMIT {
+            get {
+                return ResourceManager.GetString("NETWORKPANEL_LIMIT", resourceCulture);
+            }
+        }
+        
+        internal static string NETWORKPANEL_VLAN {
+            get {
+                return ResourceManager.GetString("NETWORKPANEL_VLAN", resourceCulture);
+            }
+        }
+        
+        internal static string NETWORK_AUTOPLUG {
+            get {
+                return ResourceManager.GetString("NETWORK_AUTOPLUG", resourceCulture);
             }
         }
         
@@ -159,6 +267,60 @@ namespace XenAdmin {
         internal static string NEWDISK_TITLE {
             get {
                 return ResourceManager.GetString("NEWDISK_TITLE", resourceCulture);
+            }
+        }
+        
+        internal static string NEWNETWORK_DEFAULT_NAME {
+            get {
+                return ResourceManager.GetString("NEWNETWORK_DEFAULT_NAME", resourceCulture);
+            }
+        }
+        
+        internal static string NEWNETWORK_EXTERNAL {
+            get {
+                return ResourceManager.GetString("NEWNETWORK_EXTERNAL", resourceCulture);
+            }
+        }
+        
+        internal static string NEWNETWORK_INTERNAL {
+            get {
+                return ResourceManager.GetString("NEWNETWORK_INTERNAL", resourceCulture);
+            }
+        }
+        
+        internal static string NEWNETWORK_LOCATION_HEADING {
+            get {
+                return ResourceManager.GetString("NEWNETWORK_LOCATION_HEADING", resourceCulture);
+            }
+        }
+        
+        internal static string NEWNETWORK_NAME_HEADING {
+            get {
+                return ResourceManager.GetString("NEWNETWORK_NAME_HEADING", resourceCulture);
+            }
+        }
+        
+        internal static string NEWNETWORK_TITLE {
+            get {
+                return ResourceManager.GetString("NEWNETWORK_TITLE", resourceCulture);
+            }
+        }
+        
+        internal static string NEWNETWORK_TYPE {
+            get {
+                return ResourceManager.GetString("NEWNETWORK_TYPE", resourceCulture);
+            }
+        }
+        
+        internal static string NEWNETWORK_TYPE_HEADING {
+            get {
+                return ResourceManager.GetString("NEWNETWORK_TYPE_HEADING", resourceCulture);
+            }
+        }
+        
+        internal static string NEWNETWORK_VLAN_IN_USE {
+            get {
+                return ResourceManager.GetString("NEWNETWORK_VLAN_IN_USE", resourceCulture);
             }
         }
         
@@ -306,9 +468,51 @@ namespace XenAdmin {
             }
         }
         
+        internal static string NEWVMNETWORK_LOCATION_HEADING {
+            get {
+                return ResourceManager.GetString("NEWVMNETWORK_LOCATION_HEADING", resourceCulture);
+            }
+        }
+        
+        internal static string NEWVMNETWORK_SETTINGS {
+            get {
+                return ResourceManager.GetString("NEWVMNETWORK_SETTINGS", resourceCulture);
+            }
+        }
+        
+        internal static string NEWVMNETWORK_SETTINGS_HEADING {
+            get {
+                return ResourceManager.GetString("NEWVMNETWORK_SETTINGS_HEADING", resourceCulture);
+            }
+        }
+        
+        internal static string NEWVMNETWORK_TITLE {
+            get {
+                return ResourceManager.GetString("NEWVMNETWORK_TITLE", resourceCulture);
+            }
+        }
+        
         internal static string NEW_SR_CONNECTION_LOST {
             get {
                 return ResourceManager.GetString("NEW_SR_CONNECTION_LOST", resourceCulture);
+            }
+        }
+        
+        internal static string NIC {
+            get {
+                return ResourceManager.GetString("NIC", resourceCulture);
+            }
+        }
+        
+        internal static string NIC_HIDDEN {
+            get {
+                return ResourceManager.GetString("NIC_HIDDEN", resourceCulture);
+            }
+        }
+        
+        internal static string NIC_SLAVE {
+            get {
+                return ResourceManager.GetString("NIC_SLAVE", resourceCulture);
             }
         }
         
@@ -348,6 +552,12 @@ namespace XenAdmin {
             }
         }
         
+        internal static string SPACED_HYPHEN {
+            get {
+                return ResourceManager.GetString("SPACED_HYPHEN", resourceCulture);
+            }
+        }
+        
         internal static string SRPANEL_ACTIVE {
             get {
                 return ResourceManager.GetString("SRPANEL_ACTIVE", resourceCulture);
@@ -372,6 +582,18 @@ namespace XenAdmin {
             }
         }
         
+        internal static string TOOLTIP_UNABLE_TO_EDIT_NETWORK {
+            get {
+                return ResourceManager.GetString("TOOLTIP_UNABLE_TO_EDIT_NETWORK", resourceCulture);
+            }
+        }
+        
+        internal static string TOOLTIP_UNABLE_TO_REMOVE_NETWORK {
+            get {
+                return ResourceManager.GetString("TOOLTIP_UNABLE_TO_REMOVE_NETWORK", resourceCulture);
+            }
+        }
+        
         internal static string UPSELL_BLURB_ENHANCEDSR {
             get {
                 return ResourceManager.GetString("UPSELL_BLURB_ENHANCEDSR", resourceCulture);
@@ -387,6 +609,12 @@ namespace XenAdmin {
         internal static string UPSELL_LEARN_MORE {
             get {
                 return ResourceManager.GetString("UPSELL_LEARN_MORE", resourceCulture);
+            }
+        }
+        
+        internal static string VIF_LIMIT_KBPS {
+            get {
+                return ResourceManager.GetString("VIF_LIMIT_KBPS", resourceCulture);
             }
         }
         

@@ -31,6 +31,8 @@ namespace XenAdmin.Tests
             thread.IsBackground = true;
             thread.Start();
             Wait(() => Program.MainWindow != null && Program.MainWindow.IsHandleCreated, false);
+            if (password == "standin")
+                Wait(() => Program.Connections.Count > 0);
         }
 
         public static string Data(string name)

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using XenAPI;
+using XenAdmin.Model;
 using XenAdmin.Network;
 
 namespace XenAdmin.Actions
@@ -95,6 +96,28 @@ namespace XenAdmin.Actions
         protected override void Run()
         {
             invoker(Session);
+        }
+
+        /// <summary>
+        /// Locks the object, then runs an action that saves its Local edits, runs the delegate (if
+        /// any) and unlocks it.
+        /// </summary>
+        public static void SaveChanges(IXenModelObject xenModelObject, string title, ActionDelegate then)
+        {
+            xenModelObject.Locked = true;
+            new DelegatedAsyncAction(xenModelObject.Connection, title, delegate(Session session)
+            {
+                try
+                {
+                    xenModelObject.SaveChanges(session);
+                    if (then != null)
+                        then(session);
+                }
+                finally
+                {
+                    xenModelObject.Locked = false;
+                }
+            }).RunAsync();
         }
     }
 }

@@ -89,7 +89,7 @@ namespace XenAdmin.Controls
 
         public object SelectedItem
         {
-            get { return SelectedIndex < 0 ? null : items[SelectedIndex].TheObject; }
+            get { return SelectedIndex < 0 || SelectedIndex >= items.Count ? null : items[SelectedIndex].TheObject; }
             set { SelectedIndex = items.FindIndex(item => item.TheObject.Equals(value)); }
         }
 
@@ -137,7 +137,7 @@ namespace XenAdmin.Controls
 
         private void OnSelectedIndexChanged()
         {
-            if (SelectedIndexChanged != null)
+            if (SelectedIndexChanged != null && !Disposing && !IsDisposed)
                 SelectedIndexChanged(this, EventArgs.Empty);
         }
     }

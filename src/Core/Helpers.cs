@@ -73,6 +73,25 @@ namespace XenAdmin.Core
         }
 
         /// <summary>
+        /// The hidden network that guests are installed from; it is never listed.
+        /// </summary>
+        public static bool IsGuestInstallerNetwork(XenModelObject<XenAPI.Network> network)
+        {
+            string value;
+            return network.Server.other_config.TryGetValue("is_guest_installer_network", out value) && value == "true";
+        }
+
+        public static string NetworkName(XenModelObject<XenAPI.Network> network)
+        {
+            return network.Server.name_label;
+        }
+
+        public static XenModelObject<PIF_metrics> GetPIFMetrics(XenModelObject<PIF> pif)
+        {
+            return pif.Connection.Resolve(pif.Server.metrics);
+        }
+
+        /// <summary>
         /// Compares strings with runs of digits compared as numbers: "vm2" before "vm10".
         /// </summary>
         public static int NaturalCompare(string s1, string s2)

@@ -56,21 +56,9 @@ namespace XenAdmin.Dialogs
             {
                 if (!page.HasChanged)
                     continue;
+                // Locked before the page writes its edits into Local.
                 xenModelObject.Locked = true;
-                DelegatedAsyncAction.ActionDelegate save = page.SaveSettings();
-                new DelegatedAsyncAction(xenModelObject.Connection, Messages.SAVING_PROPERTIES, delegate(Session session)
-                {
-                    try
-                    {
-                        xenModelObject.SaveChanges(session);
-                        if (save != null)
-                            save(session);
-                    }
-                    finally
-                    {
-                        xenModelObject.Locked = false;
-                    }
-                }).RunAsync();
+                DelegatedAsyncAction.SaveChanges(xenModelObject, Messages.SAVING_PROPERTIES, page.SaveSettings());
             }
             DialogResult = DialogResult.OK;
             Close();

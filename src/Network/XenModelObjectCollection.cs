@@ -115,6 +115,9 @@ namespace XenAdmin.Network
         public Collection<VM_guest_metrics> VM_guest_metrics { get { return Get<VM_guest_metrics>(); } }
         public Collection<SR> SR { get { return Get<SR>(); } }
         public Collection<SM> SM { get { return Get<SM>(); } }
+        public Collection<XenAPI.Network> Network { get { return Get<XenAPI.Network>(); } }
+        public Collection<PIF> PIF { get { return Get<PIF>(); } }
+        public Collection<VIF> VIF { get { return Get<VIF>(); } }
         public Collection<VDI> VDI { get { return Get<VDI>(); } }
         public Collection<VBD> VBD { get { return Get<VBD>(); } }
 
@@ -122,5 +125,7 @@ namespace XenAdmin.Network
         public XenModelObject<Host>[] Hosts { get { return Host.ToArray(); } }
         public XenModelObject<VM>[] VMs { get { return VM.ToArray(); } }
         public XenModelObject<SR>[] SRs { get { return SR.ToArray(); } }
+        public XenModelObject<XenAPI.Network>[] Networks { get { return Network.ToArray(); } }
+        public XenModelObject<PIF>[] PIFs { get { return PIF.ToArray(); } }
     }
 }

@@ -1,5 +1,6 @@
 // Stand-in record classes of the server's client library: the fields and calls that the program
 // uses. Calls change the in-process stand-in server (StandInServer.cs).
+using System;
 using System.Collections.Generic;
 using XenAdmin.Model;
 using XenAdmin.Network;
@@ -40,6 +41,7 @@ namespace XenAPI
         public string address { get { return Get<string>(); } set { Set(value); } }
         public Dictionary<string, string> software_version { get { return Get<Dictionary<string, string>>(); } set { Set(value); } }
         public Dictionary<string, string> license_params { get { return Get<Dictionary<string, string>>(); } set { Set(value); } }
+        public List<XenRef<PIF>> PIFs { get { return Get<List<XenRef<PIF>>>(); } set { Set(value); } }
 
         private bool Restricted(string key)
         {
@@ -78,6 +80,15 @@ namespace XenAPI
         public XenRef<VM_guest_metrics> guest_metrics { get { return Get<XenRef<VM_guest_metrics>>(); } set { Set(value); } }
         public Dictionary<string, vm_operations> current_operations { get { return Get<Dictionary<string, vm_operations>>(); } set { Set(value); } }
         public List<XenRef<VBD>> VBDs { get { return Get<List<XenRef<VBD>>>(); } set { Set(value); } }
+        public List<XenRef<VIF>> VIFs { get { return Get<List<XenRef<VIF>>>(); } set { Set(value); } }
+
+        /// <summary>
+        /// The most virtual network interfaces that a VM may have.
+        /// </summary>
+        public int MaxVIFsAllowed
+        {
+            get { return 7; }
+        }
 
         public static void set_name_label(Session session, string vm, string value)
         {
@@ -326,5 +337,221 @@ namespace XenAPI
                 throw new Failure("DEVICE_ALREADY_ATTACHED", "The disk is still attached.");
             StandInServer.Destroy<VBD>(session, vbd);
         }
+    }
+}
+
+namespace XenAPI
+{
+    public enum vif_operations { attach, plug, unplug }
+
+    public static class FriendlyErrorNames
+    {
+        public const string VIFS_MAX_ALLOWED = "This VM has the most virtual network interfaces that it may have.";
+        public const string VIFS_MAX_ALLOWED_TITLE = "Maximum number of network interfaces reached";
+    }
+
+    public class Network : XenObject<Network>, XenObjectComparable<Network>
+    {
+        public string uuid { get { return Get<string>(); } set { Set(value); } }
+        public string name_label { get { return Get<string>(); } set { Set(value); } }
+        public string name_description { get { return Get<string>(); } set { Set(value); } }
+        public Dictionary<string, string> other_config { get { return Get<Dictionary<string, string>>(); } set { Set(value); } }
+        public List<XenRef<PIF>> PIFs { get { return Get<List<XenRef<PIF>>>(); } set { Set(value); } }
+        public List<XenRef<VIF>> VIFs { get { return Get<List<XenRef<VIF>>>(); } set { Set(value); } }
+
+        /// <summary>
+        /// Whether new VMs get an interface on this network.
+        /// </summary>
+        public bool AutoPlug
+        {
+            get { string value; return !other_config.TryGetValue("automatic", out value) || value != "false"; }
+            set
+            {
+                Dictionary<string, string> config = new Dictionary<string, string>(other_config);
+                config["automatic"] = value ? "true" : "false";
+                other_config = config;
+            }
+        }
+
+        public bool Show
+        {
+            get { string value; return !other_config.TryGetValue("HideFromXenCenter", out value) || value != "true"; }
+        }
+
+        /// <summary>
+        /// True when the network is that of a NIC that is a slave of a bond.
+        /// </summary>
+        public bool IsSlave
+        {
+            get { return Connection != null && Connection.ResolveAll(PIFs).Exists(pif => pif.Server.bond_slave_of != ""); }
+        }
+
+        public int CompareTo(XenConnection connection, XenModelObject<Network> other)
+        {
+            return XenAdmin.Core.Helpers.NaturalCompare(name_label, other.Server.name_label);
+        }
+
+        public static XenRef<Network> create(Session session, Network record)
+        {
+            return StandInServer.Create(session, record);
+        }
+
+        /// <summary>
+        /// Refused while interfaces or physical NICs use the network.
+        /// </summary>
+        public static void destroy(Session session, string network)
+        {
+            Network record = StandInServer.Get<Network>(session, network);
+            if (record.VIFs.Count > 0 || record.PIFs.Exists(pif => StandInServer.Get<PIF>(session, pif).physical))
+                throw new Failure("NETWORK_CONTAINS_VIF", "The network is in use.");
+            StandInServer.Destroy<Network>(session, network);
+        }
+    }
+
+    public class PIF : XenObject<PIF>
+    {
+        public string uuid { get { return Get<string>(); } set { Set(value); } }
+        public string device { get { return Get<string>(); } set { Set(value); } }
+        public string MAC { get { return Get<string>(); } set { Set(value); } }
+        public long VLAN { get { return Get<long>(); } set { Set(value); } }
+        public bool physical { get { return Get<bool>(); } set { Set(value); } }
+        public bool currently_attached { get { return Get<bool>(); } set { Set(value); } }
+        public string bond_slave_of { get { return Get<string>(); } set { Set(value); } }
+        public XenRef<Host> host { get { return Get<XenRef<Host>>(); } set { Set(value); } }
+        public XenRef<Network> network { get { return Get<XenRef<Network>>(); } set { Set(value); } }
+        public XenRef<PIF_metrics> metrics { get { return Get<XenRef<PIF_metrics>>(); } set { Set(value); } }
+
+        public bool IsPhysical
+        {
+            get { return physical; }
+        }
+
+        /// <summary>
+        /// "NIC 0" for eth0.
+        /// </summary>
+        public string NICName
+        {
+            get { return device.StartsWith("eth") ? "NIC " + device.Substring(3) : device; }
+        }
+
+        /// <summary>
+        /// A VLAN of the host's physical NIC with the device, on the network; refused when that NIC
+        /// already carries the VLAN.
+        /// </summary>
+        public static XenRef<PIF> create_VLAN(Session session, string device, string network, string host, long vlan)
+        {
+            List<PIF> pifs = StandInServer.All<PIF>(session).FindAll(p => p.host == host && p.device == device);
+            PIF nic = pifs.Find(p => p.physical);
+            if (nic == null)
+                throw new Failure("PIF_DEVICE_NOT_FOUND", "The host has no such NIC.");
+            if (pifs.Exists(p => p.VLAN == vlan))
+                throw new Failure("PIF_VLAN_EXISTS", string.Format("VLAN {0} is already in use on {1}.", vlan, nic.NICName));
+            PIF pif = new PIF();
+            pif.device = device;
+            pif.MAC = nic.MAC;
+            pif.VLAN = vlan;
+            pif.host = new XenRef<Host>(host);
+            pif.network = new XenRef<Network>(network);
+            pif.currently_attached = true;
+            return StandInServer.Create(session, pif);
+        }
+
+        public static void plug(Session session, string pif)
+        {
+            StandInServer.Modify<PIF>(session, pif, r => r.currently_attached = true);
+        }
+
+        public static void destroy(Session session, string pif)
+        {
+            if (StandInServer.Get<PIF>(session, pif).physical)
+                throw new Failure("PIF_IS_PHYSICAL", "A physical NIC cannot be destroyed.");
+            StandInServer.Destroy<PIF>(session, pif);
+        }
+    }
+
+    public class PIF_metrics : XenObject<PIF_metrics>
+    {
+        public bool carrier { get { return Get<bool>(); } set { Set(value); } }
+    }
+
+    public class VIF : XenObject<VIF>, XenObjectComparable<VIF>
+    {
+        public string uuid { get { return Get<string>(); } set { Set(value); } }
+        public string device { get { return Get<string>(); } set { Set(value); } }
+        public string MAC { get { return Get<string>(); } set { Set(value); } }
+        public XenRef<VM> VM { get { return Get<XenRef<VM>>(); } set { Set(value); } }
+        public XenRef<Network> network { get { return Get<XenRef<Network>>(); } set { Set(value); } }
+        public XenRef<VIF_metrics> metrics { get { return Get<XenRef<VIF_metrics>>(); } set { Set(value); } }
+        public bool currently_attached { get { return Get<bool>(); } set { Set(value); } }
+        public List<vif_operations> allowed_operations { get { return Get<List<vif_operations>>(); } set { Set(value); } }
+        public string qos_algorithm_type { get { return Get<string>(); } set { Set(value); } }
+        public Dictionary<string, string> qos_algorithm_params { get { return Get<Dictionary<string, string>>(); } set { Set(value); } }
+
+        public string NetworkName(XenConnection connection)
+        {
+            XenModelObject<Network> n = connection.Resolve(network);
+            return n == null ? "" : n.Server.name_label;
+        }
+
+        /// <summary>
+        /// The address that the VM's guest metrics report for this interface, or "".
+        /// </summary>
+        public string IPAddress(XenConnection connection)
+        {
+            XenModelObject<VM> vm = connection.Resolve(VM);
+            XenModelObject<VM_guest_metrics> metrics = vm == null ? null : connection.Resolve(vm.Server.guest_metrics);
+            string ip;
+            return metrics != null && metrics.Server.networks.TryGetValue(device + "/ip", out ip) ? ip : "";
+        }
+
+        public int CompareTo(XenConnection connection, XenModelObject<VIF> other)
+        {
+            return XenAdmin.Core.Helpers.NaturalCompare(device, other.Server.device);
+        }
+
+        /// <summary>
+        /// An empty MAC gets a generated one.
+        /// </summary>
+        public static XenRef<VIF> create(Session session, VIF record)
+        {
+            StandInServer.Get<VM>(session, record.VM);
+            StandInServer.Get<Network>(session, record.network);
+            if (record.MAC == "")
+            {
+                byte[] bytes = Guid.NewGuid().ToByteArray();
+                record.MAC = string.Format("02:{0:x2}:{1:x2}:{2:x2}:{3:x2}:{4:x2}", bytes[0], bytes[1], bytes[2], bytes[3], bytes[4]);
+            }
+            record.allowed_operations = new List<vif_operations> { vif_operations.plug };
+            return StandInServer.Create(session, record);
+        }
+
+        public static void plug(Session session, string vif)
+        {
+            StandInServer.Modify<VIF>(session, vif, r =>
+            {
+                r.currently_attached = true;
+                r.allowed_operations = new List<vif_operations> { vif_operations.unplug };
+            });
+        }
+
+        public static void unplug(Session session, string vif)
+        {
+            StandInServer.Modify<VIF>(session, vif, r =>
+            {
+                r.currently_attached = false;
+                r.allowed_operations = new List<vif_operations> { vif_operations.plug };
+            });
+        }
+
+        public static void destroy(Session session, string vif)
+        {
+            if (StandInServer.Get<VIF>(session, vif).currently_attached)
+                throw new Failure("DEVICE_ALREADY_ATTACHED", "The interface is still attached.");
+            StandInServer.Destroy<VIF>(session, vif);
+        }
+    }
+
+    public class VIF_metrics : XenObject<VIF_metrics>
+    {
     }
 }
