@@ -108,6 +108,14 @@ namespace XenAdmin
             NetworkPanel.BuildList();
             PoolPropertiesToolStripMenuItem.Enabled = o is XenModelObject<Pool>;
             NewSRToolStripMenuItem.Enabled = o != null;
+            ImportTemplateToolStripMenuItem.Enabled = o is XenModelObject<Host>;
+        }
+
+        private void ImportTemplateToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            XenModelObject<Host> host = GetXenModelObject(treeView.SelectedNode) as XenModelObject<Host>;
+            if (host != null)
+                ShowPerConnectionWizard(host.Connection, new ImportVMWizard(host));
         }
 
         private void NewSRToolStripMenuItem_Click(object sender, EventArgs e)
@@ -249,6 +257,7 @@ namespace XenAdmin
 
         public MenuStrip MainMenuBar;
         public ToolStripMenuItem FileToolStripMenuItem;
+        public ToolStripMenuItem ImportTemplateToolStripMenuItem;
         public ToolStripMenuItem ExitToolStripMenuItem;
         public ToolStripMenuItem PoolToolStripMenuItem;
         public ToolStripMenuItem PoolPropertiesToolStripMenuItem;
@@ -266,6 +275,7 @@ namespace XenAdmin
         {
             this.MainMenuBar = new MenuStrip();
             this.FileToolStripMenuItem = new ToolStripMenuItem();
+            this.ImportTemplateToolStripMenuItem = new ToolStripMenuItem();
             this.ExitToolStripMenuItem = new ToolStripMenuItem();
             this.PoolToolStripMenuItem = new ToolStripMenuItem();
             this.PoolPropertiesToolStripMenuItem = new ToolStripMenuItem();
@@ -292,9 +302,17 @@ namespace XenAdmin
             // 
             // FileToolStripMenuItem
             // 
+            this.FileToolStripMenuItem.DropDownItems.Add(this.ImportTemplateToolStripMenuItem);
             this.FileToolStripMenuItem.DropDownItems.Add(this.ExitToolStripMenuItem);
             this.FileToolStripMenuItem.Name = "FileToolStripMenuItem";
             this.FileToolStripMenuItem.Text = Messages.MAINWINDOW_FILE;
+            // 
+            // ImportTemplateToolStripMenuItem
+            // 
+            this.ImportTemplateToolStripMenuItem.Enabled = false;
+            this.ImportTemplateToolStripMenuItem.Name = "ImportTemplateToolStripMenuItem";
+            this.ImportTemplateToolStripMenuItem.Text = Messages.MAINWINDOW_IMPORT_TEMPLATE;
+            this.ImportTemplateToolStripMenuItem.Click += new EventHandler(this.ImportTemplateToolStripMenuItem_Click);
             // 
             // ExitToolStripMenuItem
             // 

@@ -36,6 +36,12 @@ namespace XenAdmin {
             }
         }
         
+        internal static string ACTION_IMPORTING {
+            get {
+                return ResourceManager.GetString("ACTION_IMPORTING", resourceCulture);
+            }
+        }
+        
         internal static string ACTION_NETWORK_CREATING {
             get {
                 return ResourceManager.GetString("ACTION_NETWORK_CREATING", resourceCulture);
@@ -81,6 +87,12 @@ namespace XenAdmin {
         internal static string ACTIVATING_DISK {
             get {
                 return ResourceManager.GetString("ACTIVATING_DISK", resourceCulture);
+            }
+        }
+        
+        internal static string BROWSE {
+            get {
+                return ResourceManager.GetString("BROWSE", resourceCulture);
             }
         }
         
@@ -138,9 +150,63 @@ namespace XenAdmin {
             }
         }
         
+        internal static string HOME_SERVER {
+            get {
+                return ResourceManager.GetString("HOME_SERVER", resourceCulture);
+            }
+        }
+        
+        internal static string HOME_SERVER_HEADING {
+            get {
+                return ResourceManager.GetString("HOME_SERVER_HEADING", resourceCulture);
+            }
+        }
+        
         internal static string HYPHEN {
             get {
                 return ResourceManager.GetString("HYPHEN", resourceCulture);
+            }
+        }
+        
+        internal static string IMPORT_FILE {
+            get {
+                return ResourceManager.GetString("IMPORT_FILE", resourceCulture);
+            }
+        }
+        
+        internal static string IMPORT_NETWORK_HEADING {
+            get {
+                return ResourceManager.GetString("IMPORT_NETWORK_HEADING", resourceCulture);
+            }
+        }
+        
+        internal static string IMPORT_SOURCE {
+            get {
+                return ResourceManager.GetString("IMPORT_SOURCE", resourceCulture);
+            }
+        }
+        
+        internal static string IMPORT_SOURCE_HEADING {
+            get {
+                return ResourceManager.GetString("IMPORT_SOURCE_HEADING", resourceCulture);
+            }
+        }
+        
+        internal static string IMPORT_STORAGE_HEADING {
+            get {
+                return ResourceManager.GetString("IMPORT_STORAGE_HEADING", resourceCulture);
+            }
+        }
+        
+        internal static string IMPORT_TEMPLATE_SUMMARY {
+            get {
+                return ResourceManager.GetString("IMPORT_TEMPLATE_SUMMARY", resourceCulture);
+            }
+        }
+        
+        internal static string IMPORT_TEMPLATE_TITLE {
+            get {
+                return ResourceManager.GetString("IMPORT_TEMPLATE_TITLE", resourceCulture);
             }
         }
         
@@ -171,6 +237,12 @@ namespace XenAdmin {
         internal static string MAINWINDOW_FILE {
             get {
                 return ResourceManager.GetString("MAINWINDOW_FILE", resourceCulture);
+            }
+        }
+        
+        internal static string MAINWINDOW_IMPORT_TEMPLATE {
+            get {
+                return ResourceManager.GetString("MAINWINDOW_IMPORT_TEMPLATE", resourceCulture);
             }
         }
         
@@ -621,6 +693,18 @@ namespace XenAdmin {
         internal static string WIZARD_FINISH {
             get {
                 return ResourceManager.GetString("WIZARD_FINISH", resourceCulture);
+            }
+        }
+        
+        internal static string WIZARD_FINISH_HEADING {
+            get {
+                return ResourceManager.GetString("WIZARD_FINISH_HEADING", resourceCulture);
+            }
+        }
+        
+        internal static string WIZARD_FINISH_STEP {
+            get {
+                return ResourceManager.GetString("WIZARD_FINISH_STEP", resourceCulture);
             }
         }
         

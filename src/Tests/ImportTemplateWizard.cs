@@ -6,10 +6,7 @@ using XenAdmin;
 using XenAdmin.Model;
 using XenAPI;
 using XenAdmin.Wizards;
-using XenAdmin.Wizards.GenericPages;
-using XenAdmin.Rbac;
 using XenAdmin.Controls;
-using XenAdmin.Controls.Wizard;
 using XenAdmin.Actions;
 
 namespace XenAdmin.Tests

@@ -136,8 +136,8 @@ namespace XenAdmin.Wizards
             // 
             this.xenTabPageComplete.Controls.Add(this.textBoxComplete);
             this.xenTabPageComplete.Name = "xenTabPageComplete";
-            this.xenTabPageComplete.Text = Messages.WIZARD_FINISH;
-            this.xenTabPageComplete.AccessibleDescription = Messages.WIZARD_FINISH;
+            this.xenTabPageComplete.Text = Messages.WIZARD_FINISH_STEP;
+            this.xenTabPageComplete.AccessibleDescription = Messages.WIZARD_FINISH_HEADING;
             // 
             // textBoxComplete
             // 

@@ -95,6 +95,38 @@ namespace XenAPI
             StandInServer.Modify<VM>(session, vm, r => r.name_label = value);
         }
 
+        public static void set_affinity(Session session, string vm, string host)
+        {
+            StandInServer.Get<Host>(session, host);
+            StandInServer.Modify<VM>(session, vm, r => r.affinity = new XenRef<Host>(host));
+        }
+
+        /// <summary>
+        /// Any file becomes a template named after it (without its extension), with one disk of
+        /// the file's size on the SR.
+        /// </summary>
+        public static XenRef<VM> import(Session session, string filename, string sr)
+        {
+            StandInServer.Get<SR>(session, sr);
+            System.IO.FileInfo file = new System.IO.FileInfo(filename);
+            VM template = new VM();
+            template.name_label = System.IO.Path.GetFileNameWithoutExtension(file.Name);
+            template.is_a_template = true;
+            template.power_state = vm_power_state.Halted;
+            XenRef<VM> vm = StandInServer.Create(session, template);
+            VDI vdi = new VDI();
+            vdi.name_label = template.name_label;
+            vdi.SR = new XenRef<SR>(sr);
+            vdi.virtual_size = file.Length;
+            VBD vbd = new VBD();
+            vbd.VM = vm;
+            vbd.VDI = XenAPI.VDI.create(session, vdi);
+            vbd.userdevice = "0";
+            vbd.type = vbd_type.Disk;
+            XenAPI.VBD.create(session, vbd);
+            return vm;
+        }
+
         public VirtualisationStatus GetVirtualisationStatus(XenConnection connection)
         {
             XenModelObject<VM_guest_metrics> metrics = connection.Resolve(guest_metrics);
