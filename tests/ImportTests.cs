@@ -12,11 +12,14 @@ namespace XenAdmin.Tests
     public class ImportTests
     {
         [Fact]
-        public void RunTestsOpensTheWizardWithItsFiveStepsForAHostOnly()
+        public void RunTestsOpensTheWizardWithItsFiveStepsForAHostOnlyAndCapturesIt()
         {
-            List<string[]> results = RunTestsTests.RunTests("testrun=import.testrun template=host1");
+            string captures = Path.Combine(Path.GetTempPath(), "captures-" + System.Guid.NewGuid());
+            Directory.CreateDirectory(captures);
+            List<string[]> results = RunTestsTests.RunTests("testrun=import.testrun template=host1 generate_screencaps=true log_directory=" + captures);
             Assert.Equal(new[] { "SelectTemplateNode", "LaunchImportTemplateWizard", "ImportTemplateWizardPaneList" }, results.Select(r => r[0]));
             Assert.All(results, r => Assert.Equal("Pass", r[1]));
+            Assert.Equal(new[] { "UITest_ScreenCap_0.jpg", "UITest_ScreenCap_1.jpg" }, Directory.GetFiles(captures).Select(Path.GetFileName).OrderBy(f => f));
 
             results = RunTestsTests.RunTests("testrun=import.testrun template=AutoTestPool");
             Assert.Equal(new[] { "Pass", "Fail", "Fail" }, results.Select(r => r[1]));
