@@ -57,6 +57,14 @@ namespace XenAdmin.Tests
             AutomatedTests.TestParameters = parameters;
         }
 
+        /// <summary>
+        /// The tooltip that a ToolTipContainer shows.
+        /// </summary>
+        public string ToolTip(XenAdmin.Controls.ToolTipContainer container)
+        {
+            return Ui(() => ((ToolTip)AutomatedTests.GetField(container, "toolTip")).GetToolTip(container));
+        }
+
         public T Ui<T>(Func<T> f)
         {
             return (T)Window.Invoke(f);

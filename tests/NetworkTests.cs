@@ -100,7 +100,7 @@ namespace XenAdmin.Tests
                 Select(d, "host1");
                 SelectRow(d, "Network 0");
                 Assert.False(d.Ui(() => Field<Button>(d, "RemoveNetworkButton").Enabled));
-                Assert.Equal(Messages.TOOLTIP_REMOVE_PIF, d.Ui(() => Field<ToolTipContainer>(d, "RemoveButtonContainer").ToolTipText));
+                Assert.Equal(Messages.TOOLTIP_REMOVE_PIF, d.ToolTip(Field<ToolTipContainer>(d, "RemoveButtonContainer")));
                 SelectRow(d, "AutoTestNetwork");
                 Assert.True(d.Ui(() => Field<Button>(d, "RemoveNetworkButton").Enabled));
             }

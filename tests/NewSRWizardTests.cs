@@ -101,7 +101,7 @@ namespace XenAdmin.Tests
                 {
                     d.Ui(() => radio.Checked = true);
                     Assert.True(d.Ui(() => ((Panel)AutomatedTests.GetField(wizard, "UpsellPanel")).Visible));
-                    Assert.Equal(Messages.UPSELL_BLURB_ENHANCEDSR, d.Ui(() => ((UpsellPage)AutomatedTests.GetField(wizard, "upsellPage1")).BlurbText));
+                    Assert.Equal(Messages.UPSELL_BLURB_ENHANCEDSR, d.Ui(() => ((Label)AutomatedTests.GetField(AutomatedTests.GetField(wizard, "upsellPage1"), "blurb")).Text));
                     Assert.False(d.Ui(() => WizardButton(wizard, "buttonNext").Enabled));
                 }
                 d.Ui(() => wizard.IScsiRadioButton.Checked = true);
@@ -120,9 +120,9 @@ namespace XenAdmin.Tests
                 Assert.False(d.Ui(() => wizard.FibreChannelRadioButton.Enabled));
                 Assert.False(d.Ui(() => wizard.EquallogicRadioButton.Enabled));
                 Assert.Equal(Messages.NEWSR_FIBRECHANNEL_REQUIRES_ORLANDO,
-                    d.Ui(() => ((ToolTipContainer)AutomatedTests.GetField(wizard, "FibreChannelToolTipContainer")).ToolTipText));
+                    d.ToolTip((ToolTipContainer)AutomatedTests.GetField(wizard, "FibreChannelToolTipContainer")));
                 Assert.Equal(Messages.NEWSR_EQUALLOGIC_REQUIRES_ORLANDO,
-                    d.Ui(() => ((ToolTipContainer)AutomatedTests.GetField(wizard, "EqualLogicToolTipContainer")).ToolTipText));
+                    d.ToolTip((ToolTipContainer)AutomatedTests.GetField(wizard, "EqualLogicToolTipContainer")));
             }
         }
     }

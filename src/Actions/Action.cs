@@ -99,12 +99,11 @@ namespace XenAdmin.Actions
         }
 
         /// <summary>
-        /// Locks the object, then runs an action that saves its Local edits, runs the delegate (if
-        /// any) and unlocks it.
+        /// Runs an action that saves the Local edits of the object, which the caller has locked
+        /// before writing them, runs the delegate (if any) and unlocks the object.
         /// </summary>
         public static void SaveChanges(IXenModelObject xenModelObject, string title, ActionDelegate then)
         {
-            xenModelObject.Locked = true;
             new DelegatedAsyncAction(xenModelObject.Connection, title, delegate(Session session)
             {
                 try

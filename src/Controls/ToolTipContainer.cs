@@ -25,11 +25,6 @@ namespace XenAdmin.Controls
             toolTip.SetToolTip(this, text);
         }
 
-        public string ToolTipText
-        {
-            get { return toolTip.GetToolTip(this); }
-        }
-
         public void RemoveAll()
         {
             toolTip.RemoveAll();

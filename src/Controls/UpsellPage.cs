@@ -37,11 +37,6 @@ namespace XenAdmin.Controls
             Controls.AddRange(new Control[] { blurb, title, learnMore, buy, icon });
         }
 
-        public string BlurbText
-        {
-            get { return blurb.Text; }
-        }
-
         public void HideIcon()
         {
             icon.Visible = false;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using XenAPI;
 using XenAdmin.Model;
@@ -79,6 +80,17 @@ namespace XenAdmin.Core
         {
             string value;
             return network.Server.other_config.TryGetValue("is_guest_installer_network", out value) && value == "true";
+        }
+
+        /// <summary>
+        /// The networks that an interface may use, in name order.
+        /// </summary>
+        public static List<XenModelObject<XenAPI.Network>> NetworkChoices(XenConnection connection)
+        {
+            List<XenModelObject<XenAPI.Network>> networks = new List<XenModelObject<XenAPI.Network>>(connection.XenModelObjectCollection.Networks);
+            networks.RemoveAll(n => !n.Server.Show || n.Server.IsSlave || Helpers.IsGuestInstallerNetwork(n));
+            networks.Sort();
+            return networks;
         }
 
         public static string NetworkName(XenModelObject<XenAPI.Network> network)

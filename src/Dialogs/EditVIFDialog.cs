@@ -22,7 +22,7 @@ namespace XenAdmin.Dialogs
             this.vif = vif;
             InitializeComponent();
             Text = string.Format(Messages.PROPERTIES_TITLE, vm.GetName());
-            foreach (XenModelObject<XenAPI.Network> network in NetworkChoices(vm.Connection))
+            foreach (XenModelObject<XenAPI.Network> network in Helpers.NetworkChoices(vm.Connection))
             {
                 NetworkComboBox.Items.Add(network);
                 if (network.ServerOpaqueRef == vif.Server.network)
@@ -32,17 +32,6 @@ namespace XenAdmin.Dialogs
             LimitCheckBox.Checked = vif.Server.qos_algorithm_params.TryGetValue("kbps", out kbps);
             LimitNumericUpDown.Value = kbps == null ? 0 : decimal.Parse(kbps);
             LimitCheckBox.Enabled = LimitNumericUpDown.Enabled = !qosRestricted;
-        }
-
-        /// <summary>
-        /// The networks that an interface may use, in name order.
-        /// </summary>
-        internal static List<XenModelObject<XenAPI.Network>> NetworkChoices(XenAdmin.Network.XenConnection connection)
-        {
-            List<XenModelObject<XenAPI.Network>> networks = new List<XenModelObject<XenAPI.Network>>(connection.XenModelObjectCollection.Networks);
-            networks.RemoveAll(n => !n.Server.Show || n.Server.IsSlave || Helpers.IsGuestInstallerNetwork(n));
-            networks.Sort();
-            return networks;
         }
 
         private void OkButton_Click(object sender, EventArgs e)

@@ -29,11 +29,6 @@ namespace XenAdmin.Network
         {
             private readonly Dictionary<string, XenModelObject<T>> objects = new Dictionary<string, XenModelObject<T>>();
 
-            public int Count
-            {
-                get { lock (objects) return objects.Count; }
-            }
-
             public XenModelObject<T> Find(string opaqueRef)
             {
                 XenModelObject<T> o;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using XenAPI;
 using XenAdmin.Actions;
 using XenAdmin.Controls;
-using XenAdmin.Dialogs;
 using XenAdmin.Model;
 
 namespace XenAdmin.Wizards
@@ -31,7 +30,7 @@ namespace XenAdmin.Wizards
                 HostListBox.Items.Add(h);
             HostListBox.SelectedItem = host;
             SrListBox.Connection = host.Connection;
-            foreach (XenModelObject<XenAPI.Network> network in EditVIFDialog.NetworkChoices(host.Connection))
+            foreach (XenModelObject<XenAPI.Network> network in Core.Helpers.NetworkChoices(host.Connection))
                 NetworkListBox.Items.Add(network);
             if (NetworkListBox.Items.Count > 0)
                 NetworkListBox.SelectedIndex = 0;
@@ -81,14 +80,8 @@ namespace XenAdmin.Wizards
         {
             ImportTemplateAction action = new ImportTemplateAction(xenConnection, FileTextBox.Text,
                 (XenModelObject<Host>)HostListBox.SelectedItem, SrListBox.SR, (XenModelObject<XenAPI.Network>)NetworkListBox.SelectedItem);
-            using (ActionProgressDialog dialog = new ActionProgressDialog(action, ProgressBarStyle.Marquee))
-                dialog.ShowDialog(this);
-            if (!action.Succeeded)
-            {
-                MessageBox.Show(this, action.Exception == null ? Messages.CANCEL : action.Exception.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return;
-            }
-            base.buttonFinish_Click(sender, e);
+            if (RunAction(action))
+                base.buttonFinish_Click(sender, e);
         }
 
         #region Windows Form Designer generated code

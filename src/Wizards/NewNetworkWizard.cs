@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using XenAPI;
 using XenAdmin.Actions;
-using XenAdmin.Dialogs;
 using XenAdmin.Model;
 using XenAdmin.Network;
 
@@ -98,14 +97,8 @@ namespace XenAdmin.Wizards
             network.name_description = DescriptionTextBox.Text;
             network.AutoPlug = AutoPlugCheckBox.Checked;
             NetworkCreateAction action = new NetworkCreateAction(xenConnection, network, device, vlan);
-            using (ActionProgressDialog dialog = new ActionProgressDialog(action, ProgressBarStyle.Marquee))
-                dialog.ShowDialog(this);
-            if (!action.Succeeded)
-            {
-                MessageBox.Show(this, action.Exception == null ? Messages.CANCEL : action.Exception.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return;
-            }
-            base.buttonFinish_Click(sender, e);
+            if (RunAction(action))
+                base.buttonFinish_Click(sender, e);
         }
 
         #region Windows Form Designer generated code

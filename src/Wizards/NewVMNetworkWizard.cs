@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using XenAPI;
 using XenAdmin.Actions;
-using XenAdmin.Dialogs;
 using XenAdmin.Model;
 
 namespace XenAdmin.Wizards
@@ -22,7 +21,7 @@ namespace XenAdmin.Wizards
             this.vm = vm;
             InitializeComponent();
             Text = string.Format(Messages.NEWVMNETWORK_TITLE, vm.GetName());
-            foreach (XenModelObject<XenAPI.Network> network in EditVIFDialog.NetworkChoices(vm.Connection))
+            foreach (XenModelObject<XenAPI.Network> network in Core.Helpers.NetworkChoices(vm.Connection))
                 NetworkListBox.Items.Add(network);
             if (NetworkListBox.Items.Count > 0)
                 NetworkListBox.SelectedIndex = 0;

@@ -54,6 +54,18 @@ namespace XenAdmin.Wizards
         {
         }
 
+        /// <summary>
+        /// Runs the action under a progress dialog; a failure is shown and the wizard stays open.
+        /// </summary>
+        protected bool RunAction(Actions.Action action)
+        {
+            using (Dialogs.ActionProgressDialog dialog = new Dialogs.ActionProgressDialog(action, ProgressBarStyle.Marquee))
+                dialog.ShowDialog(this);
+            if (!action.Succeeded)
+                MessageBox.Show(this, action.Exception.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            return action.Succeeded;
+        }
+
         protected virtual void buttonFinish_Click(object sender, EventArgs e)
         {
             Close();

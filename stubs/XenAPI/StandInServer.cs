@@ -129,8 +129,7 @@ namespace XenAPI
                 else
                     refs.Remove(reference);
                 list.SetValue(target, refs, null);
-                if (sessions.Count > 0)
-                    Queue("mod", target);
+                Queue("mod", target);
             }
         }
 
@@ -281,10 +280,15 @@ namespace XenAPI
             lock (sync)
             {
                 T record = Get<T>(session, opaqueRef);
-                Link(record, false);
+                T before = record.Copy();
                 change(record);
                 Queue("mod", record);
-                Link(record, true);
+                if (typeof(T).GetProperties().Any(p => p.PropertyType.IsGenericType && p.PropertyType.GetGenericTypeDefinition() == typeof(XenRef<>)
+                    && !Equals(p.GetValue(before, null), p.GetValue(record, null))))
+                {
+                    Link(before, false);
+                    Link(record, true);
+                }
             }
         }
 
