@@ -145,6 +145,7 @@ namespace XenAdmin.Tests
                 SelectRow(d, "02:00:00:00:00:02");
                 d.Window.BeginInvoke(new MethodInvoker(() => AutomatedTests.DoClick(d.Window.NetworkPanel, "TheHeaderListBox_CellMouseDoubleClick")));
                 Dialogs.EditVIFDialog vif = d.WaitForForm<Dialogs.EditVIFDialog>();
+                Assert.False(d.Ui(() => vif.LimitCheckBox.Enabled));
                 d.Ui(() => vif.NetworkComboBox.SelectedItem = vif.NetworkComboBox.Items.Cast<object>().First(n => n.ToString() == "Network 0"));
                 d.Ui(() => vif.OkButton.PerformClick());
                 d.Wait(() => Rows(d).Count(r => r[2] == "Network 0") == 2);
@@ -191,6 +192,7 @@ namespace XenAdmin.Tests
                 Select(d, "AutoTestVM");
                 d.Ui(() => AutomatedTests.DoClick(d.Window.NetworkPanel, "AddNetworkButton_Click"));
                 NewVMNetworkWizard wizard = d.WaitForForm<NewVMNetworkWizard>();
+                Assert.False(d.Ui(() => wizard.LimitCheckBox.Enabled));
                 d.Ui(() => wizard.NetworkListBox.SelectedItem = wizard.NetworkListBox.Items.Cast<object>().First(n => n.ToString() == "AutoTestNetwork"));
                 d.Ui(() => AutomatedTests.DoClick(wizard, "buttonFinish_Click"));
                 d.Wait(() => Rows(d).Any(r => r[2] == "AutoTestNetwork" && r[4] == Messages.YES));

@@ -1,4 +1,7 @@
+using System;
+using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using System.Windows.Forms;
 using XenAPI;
 using XenAdmin.Controls;
@@ -94,7 +97,13 @@ namespace XenAdmin.Tests
         [Fact]
         public void EnhancedTypesShowTheUpsellWhileTheLicenceRestrictsThem()
         {
-            using (Driver d = new Driver())
+            // A state file that says the hosts are unrestricted does not lift the licence.
+            XDocument state = XDocument.Load(Driver.Data("state.xml"));
+            foreach (XElement host in state.Root.Elements("Host"))
+                host.SetAttributeValue("license_params", "restrict_storage_choices=false restrict_pool_attached_storage=false restrict_qos=false");
+            string path = Path.Combine(Path.GetTempPath(), "unrestricted-" + Guid.NewGuid() + ".xml");
+            state.Save(path);
+            using (Driver d = new Driver(state: path))
             {
                 NewSRWizard wizard = Open(d);
                 foreach (RadioButton radio in new[] { wizard.NetAppRadioButton, wizard.EquallogicRadioButton })
@@ -105,6 +114,11 @@ namespace XenAdmin.Tests
                     Assert.False(d.Ui(() => WizardButton(wizard, "buttonNext").Enabled));
                 }
                 d.Ui(() => wizard.IScsiRadioButton.Checked = true);
+                Assert.False(d.Ui(() => ((Panel)AutomatedTests.GetField(wizard, "UpsellPanel")).Visible));
+                Assert.True(d.Ui(() => WizardButton(wizard, "buttonNext").Enabled));
+
+                StandInServer.LicenceRestricted = false;
+                d.Ui(() => wizard.NetAppRadioButton.Checked = true);
                 Assert.False(d.Ui(() => ((Panel)AutomatedTests.GetField(wizard, "UpsellPanel")).Visible));
                 Assert.True(d.Ui(() => WizardButton(wizard, "buttonNext").Enabled));
             }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using XenAPI;
+using XenAdmin.Core;
 using XenAdmin.Model;
 using XenAdmin.Network;
 
@@ -37,7 +38,8 @@ namespace XenAdmin.Actions
     }
 
     /// <summary>
-    /// Makes an SR found at a location known to the pool, then plugs it on every host.
+    /// Makes an SR found at a location known to the pool, then plugs it on every host when
+    /// shared, else on the master.
     /// </summary>
     public class SrIntroduceAction : AsyncAction
     {
@@ -62,13 +64,15 @@ namespace XenAdmin.Actions
         protected override void Run()
         {
             XenRef<SR> sr = SR.introduce(Session, uuid, name, description, type.ToString(), contentType, shared);
-            PlugOnEveryHost(Connection, Session, sr, deviceConfig);
+            Plug(Connection, Session, sr, shared, deviceConfig);
         }
 
-        internal static void PlugOnEveryHost(XenConnection connection, Session session, XenRef<SR> sr, Dictionary<string, string> deviceConfig)
+        internal static void Plug(XenConnection connection, Session session, XenRef<SR> sr, bool shared, Dictionary<string, string> deviceConfig)
         {
             foreach (XenModelObject<Host> host in connection.XenModelObjectCollection.Hosts)
             {
+                if (!shared && !host.Equals(Helpers.GetMaster(connection)))
+                    continue;
                 PBD pbd = new PBD();
                 pbd.host = new XenRef<Host>(host.ServerOpaqueRef);
                 pbd.SR = sr;
@@ -79,7 +83,7 @@ namespace XenAdmin.Actions
     }
 
     /// <summary>
-    /// Renames a detached SR of the pool and plugs it again on every host.
+    /// Renames a detached SR of the pool and plugs it again, on every host when it is shared.
     /// </summary>
     public class SrReattachAction : AsyncAction
     {
@@ -100,7 +104,7 @@ namespace XenAdmin.Actions
         {
             SR.set_name_label(Session, sr.ServerOpaqueRef, name);
             SR.set_name_description(Session, sr.ServerOpaqueRef, description);
-            SrIntroduceAction.PlugOnEveryHost(Connection, Session, new XenRef<SR>(sr.ServerOpaqueRef), deviceConfig);
+            SrIntroduceAction.Plug(Connection, Session, new XenRef<SR>(sr.ServerOpaqueRef), sr.Server.shared, deviceConfig);
         }
     }
 }

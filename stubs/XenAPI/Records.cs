@@ -40,28 +40,24 @@ namespace XenAPI
         public string name_description { get { return Get<string>(); } set { Set(value); } }
         public string address { get { return Get<string>(); } set { Set(value); } }
         public Dictionary<string, string> software_version { get { return Get<Dictionary<string, string>>(); } set { Set(value); } }
-        public Dictionary<string, string> license_params { get { return Get<Dictionary<string, string>>(); } set { Set(value); } }
         public List<XenRef<PIF>> PIFs { get { return Get<List<XenRef<PIF>>>(); } set { Set(value); } }
 
-        private bool Restricted(string key)
-        {
-            string value;
-            return license_params.TryGetValue(key, out value) && value == "true";
-        }
-
+        /// <summary>
+        /// Every host has the restricted licence (see StandInServer.LicenceRestricted).
+        /// </summary>
         public static bool RestrictStorageChoices(Host host)
         {
-            return host.Restricted("restrict_storage_choices");
+            return StandInServer.LicenceRestricted;
         }
 
         public bool RestrictPoolAttachedStorage
         {
-            get { return Restricted("restrict_pool_attached_storage"); }
+            get { return StandInServer.LicenceRestricted; }
         }
 
         public bool RestrictQoS
         {
-            get { return Restricted("restrict_qos"); }
+            get { return StandInServer.LicenceRestricted; }
         }
     }
 

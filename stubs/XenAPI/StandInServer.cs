@@ -1,4 +1,4 @@
-// Stand-in server: a plain in-process replacement for the pool's server, which cannot be had here.
+// Stand-in server: a plain in-process replacement for the pool's server, which is not available.
 // It keeps every record in memory, loaded at the first login from an XML state file (the one
 // shipped beside the exe, or the file that STANDIN_SERVER_STATE names), accepts the user name and
 // password that file holds, and queues each change as an event for every logged-in session.
@@ -71,6 +71,12 @@ namespace XenAPI
         private static string username, password;
 
         /// <summary>
+        /// Every host answers the restricted licence: no state file holds a licence, and Load
+        /// restores this. Only a test's own call sets it to false.
+        /// </summary>
+        internal static bool LicenceRestricted = true;
+
+        /// <summary>
         /// Replaces the whole state with the one in the given file.
         /// </summary>
         public static void Load(string path)
@@ -80,6 +86,7 @@ namespace XenAPI
                 XElement root = XDocument.Load(path).Root;
                 username = (string)root.Attribute("username");
                 password = (string)root.Attribute("password");
+                LicenceRestricted = true;
                 foreach (Session session in sessions)
                     session.LoggedIn = false;
                 sessions.Clear();
@@ -95,8 +102,10 @@ namespace XenAPI
                             record.ServerOpaqueRef = attribute.Value;
                         else
                         {
+                            // An attribute that names no field, such as a licence, is not read.
                             PropertyInfo p = type.GetProperty(attribute.Name.LocalName);
-                            p.SetValue(record, Parse(attribute.Value, p.PropertyType), null);
+                            if (p != null && p.CanWrite)
+                                p.SetValue(record, Parse(attribute.Value, p.PropertyType), null);
                         }
                     }
                     records[record.ServerOpaqueRef] = record;
