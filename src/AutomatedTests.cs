@@ -119,7 +119,7 @@ Typical Parameters:
             // TestProviders.
             RegisterTests();
 
-            if (TestParameters.ContainsKey("display_usage"))
+            if (BoolParam("display_usage", false))
             {
                 DisplayUsageInformation();
                 Environment.Exit(0);

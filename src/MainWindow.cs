@@ -189,8 +189,7 @@ namespace XenAdmin
                 XenModelObject<Host>[] hosts = connection.XenModelObjectCollection.Hosts;
                 Array.Sort(hosts);
                 List<XenModelObject<VM>> vms = new List<XenModelObject<VM>>(connection.XenModelObjectCollection.VMs);
-                vms.RemoveAll(vm => vm.Server.is_control_domain);
-                vms.Sort((a, b) => Helpers.NaturalCompare(a.GetName(), b.GetName()));
+                vms.Sort(delegate(XenModelObject<VM> a, XenModelObject<VM> b) { return Helpers.NaturalCompare(a.GetName(), b.GetName()); });
 
                 if (pool != null && pool.Server.name_label != "")
                 {
@@ -258,7 +257,6 @@ namespace XenAdmin
         public MenuStrip MainMenuBar;
         public ToolStripMenuItem FileToolStripMenuItem;
         public ToolStripMenuItem ImportTemplateToolStripMenuItem;
-        public ToolStripMenuItem ExitToolStripMenuItem;
         public ToolStripMenuItem PoolToolStripMenuItem;
         public ToolStripMenuItem PoolPropertiesToolStripMenuItem;
         public ToolStripMenuItem StorageToolStripMenuItem;
@@ -276,7 +274,6 @@ namespace XenAdmin
             this.MainMenuBar = new MenuStrip();
             this.FileToolStripMenuItem = new ToolStripMenuItem();
             this.ImportTemplateToolStripMenuItem = new ToolStripMenuItem();
-            this.ExitToolStripMenuItem = new ToolStripMenuItem();
             this.PoolToolStripMenuItem = new ToolStripMenuItem();
             this.PoolPropertiesToolStripMenuItem = new ToolStripMenuItem();
             this.StorageToolStripMenuItem = new ToolStripMenuItem();
@@ -303,7 +300,6 @@ namespace XenAdmin
             // FileToolStripMenuItem
             // 
             this.FileToolStripMenuItem.DropDownItems.Add(this.ImportTemplateToolStripMenuItem);
-            this.FileToolStripMenuItem.DropDownItems.Add(this.ExitToolStripMenuItem);
             this.FileToolStripMenuItem.Name = "FileToolStripMenuItem";
             this.FileToolStripMenuItem.Text = Messages.MAINWINDOW_FILE;
             // 
@@ -313,12 +309,6 @@ namespace XenAdmin
             this.ImportTemplateToolStripMenuItem.Name = "ImportTemplateToolStripMenuItem";
             this.ImportTemplateToolStripMenuItem.Text = Messages.MAINWINDOW_IMPORT_TEMPLATE;
             this.ImportTemplateToolStripMenuItem.Click += new EventHandler(this.ImportTemplateToolStripMenuItem_Click);
-            // 
-            // ExitToolStripMenuItem
-            // 
-            this.ExitToolStripMenuItem.Name = "ExitToolStripMenuItem";
-            this.ExitToolStripMenuItem.Text = Messages.MAINWINDOW_EXIT;
-            this.ExitToolStripMenuItem.Click += delegate { Close(); };
             // 
             // PoolToolStripMenuItem
             // 

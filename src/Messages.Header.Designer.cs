@@ -228,12 +228,6 @@ namespace XenAdmin {
             }
         }
         
-        internal static string MAINWINDOW_EXIT {
-            get {
-                return ResourceManager.GetString("MAINWINDOW_EXIT", resourceCulture);
-            }
-        }
-        
         internal static string MAINWINDOW_FILE {
             get {
                 return ResourceManager.GetString("MAINWINDOW_FILE", resourceCulture);

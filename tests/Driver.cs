@@ -11,16 +11,16 @@ using Xunit;
 namespace XenAdmin.Tests
 {
     /// <summary>
-    /// Runs the program's own Main on a UI thread of this process, against a state file of
-    /// tests/data, and runs checks on that thread.
+    /// Runs the program's own Main on a UI thread of this process, against the state shipped
+    /// beside the exe or a file of tests/data, and runs checks on that thread.
     /// </summary>
     public sealed class Driver : IDisposable
     {
         private readonly Thread thread;
 
-        public Driver(string password = "standin", string state = "state.xml")
+        public Driver(string password = "standin", string state = null)
         {
-            XenAPI.StandInServer.Load(Data(state));
+            XenAPI.StandInServer.Load(state == null ? ShippedState : Data(state));
             Program.Connections.Clear();
             Program.History.Clear();
             Program.RunInAutomatedTestMode = false;
@@ -34,6 +34,8 @@ namespace XenAdmin.Tests
             if (password == "standin")
                 Wait(() => Program.Connections.Count > 0);
         }
+
+        public static readonly string ShippedState = Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "state.xml");
 
         public static string Data(string name)
         {

@@ -50,7 +50,7 @@ namespace XenAdmin.Tests
             using (Driver d = new Driver())
             {
                 d.Wait(() => AutomatedTests.findNodeWithName("AutoTestVM", d.Window.treeView.Nodes[0]) != null);
-                XenAPI.Session session = new XenAPI.Session("localhost");
+                XenAPI.Session session = new XenAPI.Session();
                 session.login_with_password("root", "standin");
                 XenAPI.VM.set_name_label(session, "OpaqueRef:vm1", "RenamedVM");
                 d.Wait(() => AutomatedTests.findNodeWithName("RenamedVM", d.Window.treeView.Nodes[0]) != null);

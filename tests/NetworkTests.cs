@@ -197,7 +197,7 @@ namespace XenAdmin.Tests
                 d.Ui(() => AutomatedTests.DoClick(wizard, "buttonFinish_Click"));
                 d.Wait(() => Rows(d).Any(r => r[2] == "AutoTestNetwork" && r[4] == Messages.YES));
 
-                Session session = new Session("localhost");
+                Session session = new Session();
                 session.login_with_password("root", "standin");
                 for (int device = 3; device < 7; device++)
                     VIF.create(session, new VIF { VM = new XenRef<VM>("OpaqueRef:vm1"), network = new XenRef<XenAPI.Network>("OpaqueRef:net0"), device = device.ToString() });

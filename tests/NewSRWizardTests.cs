@@ -98,7 +98,7 @@ namespace XenAdmin.Tests
         public void EnhancedTypesShowTheUpsellWhileTheLicenceRestrictsThem()
         {
             // A state file that says the hosts are unrestricted does not lift the licence.
-            XDocument state = XDocument.Load(Driver.Data("state.xml"));
+            XDocument state = XDocument.Load(Driver.ShippedState);
             foreach (XElement host in state.Root.Elements("Host"))
                 host.SetAttributeValue("license_params", "restrict_storage_choices=false restrict_pool_attached_storage=false restrict_qos=false");
             string path = Path.Combine(Path.GetTempPath(), "unrestricted-" + Guid.NewGuid() + ".xml");

@@ -9,7 +9,7 @@ namespace XenAdmin.Tests
     {
         private static Pool ServerPool()
         {
-            Session session = new Session("localhost");
+            Session session = new Session();
             session.login_with_password("root", "standin");
             return StandInServer.All<Pool>(session)[0];
         }

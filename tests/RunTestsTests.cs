@@ -26,7 +26,6 @@ namespace XenAdmin.Tests
                 typeof(Program).Assembly.Location, arguments));
             start.UseShellExecute = false;
             start.WorkingDirectory = folder;
-            start.EnvironmentVariables["STANDIN_SERVER_STATE"] = Driver.Data("state.xml");
             start.EnvironmentVariables["MONO_IOMAP"] = "all";
             using (Process process = Process.Start(start))
             {
@@ -40,7 +39,7 @@ namespace XenAdmin.Tests
         [Fact]
         public void RunTestsRunsTheFileWritesResultsAndExits()
         {
-            List<string[]> results = RunTests("testrun=first.testrun");
+            List<string[]> results = RunTests("testrun=first.testrun display_usage=false");
             Assert.Equal(new[] { "SelectTemplateNode", "nested-SelectTemplateNode" }, results.Select(r => r[0]));
             Assert.All(results, r => Assert.Equal("Pass", r[1]));
 

@@ -33,7 +33,7 @@ namespace XenAdmin.Actions
 
         protected override void Run()
         {
-            SR.create(Session, host.ServerOpaqueRef, deviceConfig, 0, name, description, type.ToString(), contentType, shared);
+            SR.create(Session, host.ServerOpaqueRef, deviceConfig, name, description, type.ToString(), contentType, shared);
         }
     }
 

@@ -90,7 +90,7 @@ namespace XenAdmin.Controls
         public object SelectedItem
         {
             get { return SelectedIndex < 0 || SelectedIndex >= items.Count ? null : items[SelectedIndex].TheObject; }
-            set { SelectedIndex = items.FindIndex(item => item.TheObject.Equals(value)); }
+            set { SelectedIndex = items.FindIndex(delegate(Item item) { return item.TheObject.Equals(value); }); }
         }
 
         public DataGridViewColumn AddColumn(string header, DataGridViewAutoSizeColumnMode mode)

@@ -29,8 +29,8 @@ namespace XenAdmin.Controls
             {
                 srListBox.Items.Clear();
                 List<XenModelObject<SR>> srs = new List<XenModelObject<SR>>(value.XenModelObjectCollection.SRs);
-                srs.RemoveAll(sr => sr.Server.content_type == "iso" || sr.Server.IsDetached);
-                srs.Sort((a, b) => Helpers.NaturalCompare(a.GetName(), b.GetName()));
+                srs.RemoveAll(delegate(XenModelObject<SR> sr) { return sr.Server.content_type == "iso" || sr.Server.IsDetached; });
+                srs.Sort(delegate(XenModelObject<SR> a, XenModelObject<SR> b) { return Helpers.NaturalCompare(a.GetName(), b.GetName()); });
                 foreach (XenModelObject<SR> sr in srs)
                     srListBox.Items.Add(sr);
                 if (srListBox.Items.Count > 0)

@@ -88,7 +88,7 @@ namespace XenAdmin.Core
         public static List<XenModelObject<XenAPI.Network>> NetworkChoices(XenConnection connection)
         {
             List<XenModelObject<XenAPI.Network>> networks = new List<XenModelObject<XenAPI.Network>>(connection.XenModelObjectCollection.Networks);
-            networks.RemoveAll(n => !n.Server.Show || n.Server.IsSlave || Helpers.IsGuestInstallerNetwork(n));
+            networks.RemoveAll(delegate(XenModelObject<XenAPI.Network> n) { return !n.Server.Show || n.Server.IsSlave || IsGuestInstallerNetwork(n); });
             networks.Sort();
             return networks;
         }

@@ -34,7 +34,7 @@ namespace XenAdmin.Dialogs
             network.Local.name_description = DescriptionTextBox.Text;
             network.Local.AutoPlug = AutoPlugCheckBox.Checked;
             XenModelObject<PIF> unplugged = network.Connection.ResolveAll(network.Server.PIFs)
-                .Find(pif => pif.Server.host == host && !pif.Server.currently_attached);
+                .Find(delegate(XenModelObject<PIF> pif) { return pif.Server.host == host && !pif.Server.currently_attached; });
             DelegatedAsyncAction.SaveChanges(network, Messages.SAVING_PROPERTIES, delegate(Session session)
             {
                 if (unplugged != null)

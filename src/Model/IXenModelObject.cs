@@ -12,17 +12,12 @@ namespace XenAdmin.Model
     /// </summary>
     public interface IXenModelObject
     {
-        event IXenModelObjectPropertyChangedEventHandler IPropertyChanged;
         XenConnection Connection { get; }
         string ServerOpaqueRef { get; set; }
-        bool ExistsOnServer { get; }
         bool Locked { get; set; }
-        bool InError { get; set; }
         string SaveChanges(Session session);
-        void CancelChanges();
         IXenObject LocalXenObject { get; }
         IXenObject ServerXenObject { get; }
-        bool IsHidden { get; }
     }
 
     public interface XenObjectComparable<T> where T : XenObject<T>, new()

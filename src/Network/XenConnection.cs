@@ -43,7 +43,7 @@ namespace XenAdmin.Network
         /// </summary>
         public void Connect()
         {
-            Session session = new Session(Hostname);
+            Session session = new Session();
             session.login_with_password(Username, Password);
             List<Event> records = Event.register(session);
             _session = session;

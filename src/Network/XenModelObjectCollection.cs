@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using XenAPI;
 using XenAdmin.Model;
 
@@ -39,7 +38,7 @@ namespace XenAdmin.Network
             public XenModelObject<T>[] ToArray()
             {
                 lock (objects)
-                    return objects.Values.ToArray();
+                    return new List<XenModelObject<T>>(objects.Values).ToArray();
             }
 
             internal override void Apply(XenConnection connection, Event e)

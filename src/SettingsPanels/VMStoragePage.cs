@@ -62,8 +62,8 @@ namespace XenAdmin.SettingsPanels
             if (vm != null)
             {
                 List<XenModelObject<VBD>> vbds = vm.Connection.ResolveAll(vm.Server.VBDs);
-                vbds.RemoveAll(vbd => vbd.Server.type != vbd_type.Disk);
-                vbds.Sort((a, b) => Helpers.NaturalCompare(a.Server.userdevice, b.Server.userdevice));
+                vbds.RemoveAll(delegate(XenModelObject<VBD> vbd) { return vbd.Server.type != vbd_type.Disk; });
+                vbds.Sort(delegate(XenModelObject<VBD> a, XenModelObject<VBD> b) { return Helpers.NaturalCompare(a.Server.userdevice, b.Server.userdevice); });
                 foreach (XenModelObject<VBD> vbd in vbds)
                 {
                     XenModelObject<VDI> vdi = vm.Connection.Resolve(vbd.Server.VDI);
@@ -109,9 +109,9 @@ namespace XenAdmin.SettingsPanels
                 return;
             string vbdRef = vbd.ServerOpaqueRef;
             if (vbd.Server.currently_attached)
-                new DelegatedAsyncAction(vm.Connection, Messages.DEACTIVATING_DISK, session => VBD.unplug(session, vbdRef)).RunAsync();
+                new DelegatedAsyncAction(vm.Connection, Messages.DEACTIVATING_DISK, delegate(Session session) { VBD.unplug(session, vbdRef); }).RunAsync();
             else
-                new DelegatedAsyncAction(vm.Connection, Messages.ACTIVATING_DISK, session => VBD.plug(session, vbdRef)).RunAsync();
+                new DelegatedAsyncAction(vm.Connection, Messages.ACTIVATING_DISK, delegate(Session session) { VBD.plug(session, vbdRef); }).RunAsync();
         }
 
         /// <summary>

@@ -96,7 +96,7 @@ namespace XenAdmin.Tests
         public readonly List<Exception> exceptions;
 
         public MultipleException(List<Exception> exceptions)
-            : base(string.Join("; ", exceptions.ConvertAll(e => e.Message).ToArray()))
+            : base(string.Join("; ", exceptions.ConvertAll(delegate(Exception e) { return e.Message; }).ToArray()))
         {
             this.exceptions = exceptions;
         }

@@ -41,7 +41,7 @@ namespace XenAdmin.Wizards
         /// </summary>
         private string NextDevice()
         {
-            List<string> used = vm.Connection.ResolveAll(vm.Server.VIFs).ConvertAll(v => v.Server.device);
+            List<string> used = vm.Connection.ResolveAll(vm.Server.VIFs).ConvertAll(delegate(XenModelObject<VIF> v) { return v.Server.device; });
             int device = 0;
             while (used.Contains(device.ToString()))
                 device++;

@@ -15,12 +15,10 @@ namespace XenAdmin.Wizards
         protected static readonly log4net.ILog log = log4net.LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         protected readonly XenConnection xenConnection;
-        protected readonly IXenModelObject xenModelObject;
 
         public XenWizardBase(XenConnection connection, IXenModelObject xenModelObject)
         {
             xenConnection = connection;
-            this.xenModelObject = xenModelObject;
             InitializeComponent();
             wizardProgress.EnteringStep += WizardProgress_EnteringStep;
             wizardProgress.LeavingStep += WizardProgress_LeavingStep;

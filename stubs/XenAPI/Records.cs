@@ -7,14 +7,13 @@ using XenAdmin.Network;
 
 namespace XenAPI
 {
-    public enum vm_power_state { Halted, Paused, Running, Suspended, unknown }
-    public enum vm_operations { start, clean_shutdown, hard_shutdown, suspend, resume, migrate, unknown }
+    public enum vm_power_state { Halted, Running, Suspended }
+    public enum vm_operations { }
 
     public class Pool : XenObject<Pool>
     {
         public string uuid { get { return Get<string>(); } set { Set(value); } }
         public string name_label { get { return Get<string>(); } set { Set(value); } }
-        public string name_description { get { return Get<string>(); } set { Set(value); } }
         public XenRef<Host> master { get { return Get<XenRef<Host>>(); } set { Set(value); } }
         public bool HAEnabled { get { return Get<bool>(); } set { Set(value); } }
         public bool HAAllowOvercommitting { get { return Get<bool>(); } set { Set(value); } }
@@ -35,10 +34,7 @@ namespace XenAPI
 
     public class Host : XenObject<Host>
     {
-        public string uuid { get { return Get<string>(); } set { Set(value); } }
         public string name_label { get { return Get<string>(); } set { Set(value); } }
-        public string name_description { get { return Get<string>(); } set { Set(value); } }
-        public string address { get { return Get<string>(); } set { Set(value); } }
         public Dictionary<string, string> software_version { get { return Get<Dictionary<string, string>>(); } set { Set(value); } }
         public List<XenRef<PIF>> PIFs { get { return Get<List<XenRef<PIF>>>(); } set { Set(value); } }
 
@@ -67,9 +63,7 @@ namespace XenAPI
 
         public string uuid { get { return Get<string>(); } set { Set(value); } }
         public string name_label { get { return Get<string>(); } set { Set(value); } }
-        public string name_description { get { return Get<string>(); } set { Set(value); } }
         public bool is_a_template { get { return Get<bool>(); } set { Set(value); } }
-        public bool is_control_domain { get { return Get<bool>(); } set { Set(value); } }
         public vm_power_state power_state { get { return Get<vm_power_state>(); } set { Set(value); } }
         public XenRef<Host> resident_on { get { return Get<XenRef<Host>>(); } set { Set(value); } }
         public XenRef<Host> affinity { get { return Get<XenRef<Host>>(); } set { Set(value); } }
@@ -139,7 +133,7 @@ namespace XenAPI
 
 namespace XenAPI
 {
-    public enum vbd_type { CD, Disk }
+    public enum vbd_type { Disk }
 
     public class SR : XenObject<SR>
     {
@@ -151,8 +145,6 @@ namespace XenAPI
         public string type { get { return Get<string>(); } set { Set(value); } }
         public string content_type { get { return Get<string>(); } set { Set(value); } }
         public bool shared { get { return Get<bool>(); } set { Set(value); } }
-        public long physical_size { get { return Get<long>(); } set { Set(value); } }
-        public List<XenRef<VDI>> VDIs { get { return Get<List<XenRef<VDI>>>(); } set { Set(value); } }
         public List<XenRef<PBD>> PBDs { get { return Get<List<XenRef<PBD>>>(); } set { Set(value); } }
 
         public string Name
@@ -173,14 +165,13 @@ namespace XenAPI
         /// Refused where the location already holds an SR; plugged on the host, or on every host
         /// when shared.
         /// </summary>
-        public static XenRef<SR> create(Session session, string host, Dictionary<string, string> device_config, long physical_size,
+        public static XenRef<SR> create(Session session, string host, Dictionary<string, string> device_config,
             string name_label, string name_description, string type, string content_type, bool shared)
         {
             StandInServer.Get<Host>(session, host);
             if (StorageLocation.Find(session, type, device_config) != null)
-                throw new Failure("SR_BACKEND_FAILURE", "The location already holds an SR.");
+                throw new Failure("The location already holds an SR.");
             SR sr = NewRecord("", name_label, name_description, type, content_type, shared);
-            sr.physical_size = physical_size;
             XenRef<SR> srRef = StandInServer.Create(session, sr);
             StorageLocation location = new StorageLocation();
             location.type = type;
@@ -207,7 +198,7 @@ namespace XenAPI
             string type, string content_type, bool shared)
         {
             if (StandInServer.All<SR>(session).Exists(sr => sr.uuid == uuid))
-                throw new Failure("SR_ALREADY_EXISTS", "The SR is already known.");
+                throw new Failure("The SR is already known.");
             return StandInServer.Create(session, NewRecord(uuid, name_label, name_description, type, content_type, shared));
         }
 
@@ -268,7 +259,6 @@ namespace XenAPI
     public class SM : XenObject<SM>, IamHideable
     {
         public string type { get { return Get<string>(); } set { Set(value); } }
-        public string name_label { get { return Get<string>(); } set { Set(value); } }
         public bool hidden { get { return Get<bool>(); } set { Set(value); } }
 
         public bool IsHidden
@@ -303,7 +293,6 @@ namespace XenAPI
 
     public class VDI : XenObject<VDI>
     {
-        public string uuid { get { return Get<string>(); } set { Set(value); } }
         public string name_label { get { return Get<string>(); } set { Set(value); } }
         public string name_description { get { return Get<string>(); } set { Set(value); } }
         public XenRef<SR> SR { get { return Get<XenRef<SR>>(); } set { Set(value); } }
@@ -323,14 +312,13 @@ namespace XenAPI
         {
             foreach (XenRef<VBD> vbd in StandInServer.Get<VDI>(session, vdi).VBDs)
                 if (StandInServer.Get<VBD>(session, vbd).currently_attached)
-                    throw new Failure("VDI_IN_USE", "The disk is in use.");
+                    throw new Failure("The disk is in use.");
             StandInServer.Destroy<VDI>(session, vdi);
         }
     }
 
     public class VBD : XenObject<VBD>
     {
-        public string uuid { get { return Get<string>(); } set { Set(value); } }
         public XenRef<VM> VM { get { return Get<XenRef<VM>>(); } set { Set(value); } }
         public XenRef<VDI> VDI { get { return Get<XenRef<VDI>>(); } set { Set(value); } }
         public string userdevice { get { return Get<string>(); } set { Set(value); } }
@@ -350,7 +338,7 @@ namespace XenAPI
         public static void plug(Session session, string vbd)
         {
             if (StandInServer.Get<VM>(session, StandInServer.Get<VBD>(session, vbd).VM).power_state != vm_power_state.Running)
-                throw new Failure("VM_BAD_POWER_STATE", "The VM is not running.");
+                throw new Failure("The VM is not running.");
             StandInServer.Modify<VBD>(session, vbd, r => r.currently_attached = true);
         }
 
@@ -362,7 +350,7 @@ namespace XenAPI
         public static void destroy(Session session, string vbd)
         {
             if (StandInServer.Get<VBD>(session, vbd).currently_attached)
-                throw new Failure("DEVICE_ALREADY_ATTACHED", "The disk is still attached.");
+                throw new Failure("The disk is still attached.");
             StandInServer.Destroy<VBD>(session, vbd);
         }
     }
@@ -370,7 +358,7 @@ namespace XenAPI
 
 namespace XenAPI
 {
-    public enum vif_operations { attach, plug, unplug }
+    public enum vif_operations { plug, unplug }
 
     public static class FriendlyErrorNames
     {
@@ -431,14 +419,13 @@ namespace XenAPI
         {
             Network record = StandInServer.Get<Network>(session, network);
             if (record.VIFs.Count > 0 || record.PIFs.Exists(pif => StandInServer.Get<PIF>(session, pif).physical))
-                throw new Failure("NETWORK_CONTAINS_VIF", "The network is in use.");
+                throw new Failure("The network is in use.");
             StandInServer.Destroy<Network>(session, network);
         }
     }
 
     public class PIF : XenObject<PIF>
     {
-        public string uuid { get { return Get<string>(); } set { Set(value); } }
         public string device { get { return Get<string>(); } set { Set(value); } }
         public string MAC { get { return Get<string>(); } set { Set(value); } }
         public long VLAN { get { return Get<long>(); } set { Set(value); } }
@@ -471,9 +458,9 @@ namespace XenAPI
             List<PIF> pifs = StandInServer.All<PIF>(session).FindAll(p => p.host == host && p.device == device);
             PIF nic = pifs.Find(p => p.physical);
             if (nic == null)
-                throw new Failure("PIF_DEVICE_NOT_FOUND", "The host has no such NIC.");
+                throw new Failure("The host has no such NIC.");
             if (pifs.Exists(p => p.VLAN == vlan))
-                throw new Failure("PIF_VLAN_EXISTS", string.Format("VLAN {0} is already in use on {1}.", vlan, nic.NICName));
+                throw new Failure(string.Format("VLAN {0} is already in use on {1}.", vlan, nic.NICName));
             PIF pif = new PIF();
             pif.device = device;
             pif.MAC = nic.MAC;
@@ -492,7 +479,7 @@ namespace XenAPI
         public static void destroy(Session session, string pif)
         {
             if (StandInServer.Get<PIF>(session, pif).physical)
-                throw new Failure("PIF_IS_PHYSICAL", "A physical NIC cannot be destroyed.");
+                throw new Failure("A physical NIC cannot be destroyed.");
             StandInServer.Destroy<PIF>(session, pif);
         }
     }
@@ -574,7 +561,7 @@ namespace XenAPI
         public static void destroy(Session session, string vif)
         {
             if (StandInServer.Get<VIF>(session, vif).currently_attached)
-                throw new Failure("DEVICE_ALREADY_ATTACHED", "The interface is still attached.");
+                throw new Failure("The interface is still attached.");
             StandInServer.Destroy<VIF>(session, vif);
         }
     }

@@ -16,32 +16,20 @@ namespace XenAPI
 {
     public class Session
     {
-        public readonly string Hostname;
         internal bool LoggedIn;
         internal List<Event> Pending;
-
-        public Session(string hostname)
-        {
-            Hostname = hostname;
-        }
 
         public void login_with_password(string username, string password)
         {
             StandInServer.Login(this, username, password);
         }
-
-        public void logout()
-        {
-            StandInServer.Logout(this);
-        }
     }
 
     /// <summary>
-    /// One change of a record: class, operation (add, mod or del), ref and a copy of the record.
+    /// One change of a record: operation (add, mod or del), ref and a copy of the record.
     /// </summary>
     public class Event
     {
-        public string class_;
         public string operation;
         public string opaqueRef;
         public IXenObject snapshot;
@@ -179,27 +167,16 @@ namespace XenAPI
             {
                 EnsureLoaded();
                 if (user != username || pass != password)
-                    throw new Failure(Failure.SESSION_AUTHENTICATION_FAILED,
-                        "The username or password you supplied is not valid.");
+                    throw new Failure("The username or password you supplied is not valid.");
                 session.LoggedIn = true;
                 sessions.Add(session);
-            }
-        }
-
-        internal static void Logout(Session session)
-        {
-            lock (sync)
-            {
-                session.LoggedIn = false;
-                sessions.Remove(session);
-                Monitor.PulseAll(sync);
             }
         }
 
         private static void Check(Session session)
         {
             if (session == null || !session.LoggedIn)
-                throw new Failure("SESSION_INVALID", "The session is not logged in.");
+                throw new Failure("The session is not logged in.");
         }
 
         internal static List<Event> Register(Session session)
@@ -230,7 +207,6 @@ namespace XenAPI
             MethodInfo copy = record.GetType().GetMethod("Copy");
             return new Event
             {
-                class_ = record.GetType().Name,
                 operation = operation,
                 opaqueRef = record.ServerOpaqueRef,
                 snapshot = (IXenObject)copy.Invoke(record, null)
@@ -254,7 +230,7 @@ namespace XenAPI
                 Check(session);
                 IXenObject record;
                 if (opaqueRef == null || !records.TryGetValue(opaqueRef, out record) || !(record is T))
-                    throw new Failure(Failure.HANDLE_INVALID, string.Format("No {0} has the ref {1}.", typeof(T).Name, opaqueRef));
+                    throw new Failure(string.Format("No {0} has the ref {1}.", typeof(T).Name, opaqueRef));
                 return (T)record;
             }
         }
