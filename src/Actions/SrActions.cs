@@ -69,10 +69,9 @@ namespace XenAdmin.Actions
 
         internal static void Plug(XenConnection connection, Session session, XenRef<SR> sr, bool shared, Dictionary<string, string> deviceConfig)
         {
-            foreach (XenModelObject<Host> host in connection.XenModelObjectCollection.Hosts)
+            XenModelObject<Host>[] hosts = shared ? connection.XenModelObjectCollection.Hosts : new XenModelObject<Host>[] { Helpers.GetMaster(connection) };
+            foreach (XenModelObject<Host> host in hosts)
             {
-                if (!shared && !host.Equals(Helpers.GetMaster(connection)))
-                    continue;
                 PBD pbd = new PBD();
                 pbd.host = new XenRef<Host>(host.ServerOpaqueRef);
                 pbd.SR = sr;

@@ -92,7 +92,7 @@ namespace XenAPI
                         {
                             // An attribute that names no field, such as a licence, is not read.
                             PropertyInfo p = type.GetProperty(attribute.Name.LocalName);
-                            if (p != null && p.CanWrite)
+                            if (p != null)
                                 p.SetValue(record, Parse(attribute.Value, p.PropertyType), null);
                         }
                     }
