@@ -338,10 +338,9 @@ namespace XenAdmin
 					}
 				}
 
-				// Passes when the serial now equals the one saved before registering. It stays on
-				// the loop when no connected master matches, because null never equals the saved
-				// string.
-				if (_TestApplyLicenseSerial == lastSerialNumber)
+				// Passes when the serial now differs from the one saved before registering. It stays
+				// on the loop when no connected master matches.
+				if (lastSerialNumber != null && _TestApplyLicenseSerial != lastSerialNumber)
 				{
 					AutomatedTests.logMessage = "Successfully applied the license to host";
 					AutomatedTests.ClearTestState();
@@ -743,8 +742,8 @@ namespace XenAdmin
 						if (pool_members_array != null && pool_members_array.Length > 1)
 						{
 							AutomatedTests.log.Debug("HostTestProvider: Testing pool join for each host in the members list since the pool node has been created.");
-							// fOK is overwritten on each pass through the loop, so only the last
-							// member in the list decides the result.
+							// The first member that has not joined ends the loop with fOK false,
+							// so fOK is true only when every member has joined.
 							foreach (string s in pool_members_array)
 							{
 								TreeNode host = AutomatedTests.findNodeWithName(s);
@@ -760,6 +759,7 @@ namespace XenAdmin
 								{
 									AutomatedTests.log.Debug("HostTestProvider: Host " + s + " has not yet joined the pool and is at level " + (host == null ? "(none)" : host.Level.ToString()) + " in the tree.");
 									fOK = false;
+									break;
 								}
 							}
 							// Conditional bit that needed the rouge bool above.
@@ -805,9 +805,7 @@ namespace XenAdmin
 					AutomatedTests.testActive = "CreatePool";
 				}
 				AutomatedTests.capture(NewPoolWizard.TheNewPoolWizard);
-				// Context help is looked up with the disk wizard's step names, indexed by the pool
-				// wizard's step. NewDiskWizardSteps has 4 entries, so steps 0 to 2 stay in range.
-				AutomatedTests.TestContextHelp("Add Disk Wizard - " + NewDiskWizardSteps[AutomatedTests.WizardStep]);
+				AutomatedTests.TestContextHelp("New Pool Wizard - " + PoolWizardSteps[AutomatedTests.WizardStep]);
 
                 AutomatedTests.log.Debug("HostTestProvider: Creating Pool ... TabPage name is " + NewPoolWizard.TheNewPoolWizard.myWizardProgress.Steps[AutomatedTests.WizardStep].Name);
 				// Check if we're out of wizard panes. One we complete the Finish pane of wizard, set the status and exit test
@@ -917,6 +915,7 @@ namespace XenAdmin
 				}
 				// Else go around the loop again
 				AutomatedTests.NextLoop();
+				return;
 			}
 
 			// Kick off the test!

@@ -36,7 +36,7 @@ namespace XenAdmin
 				 new TestDefinition("AddBondedNetwork", "", "XenAdmin.NetworkTestProvider", "TestAddBondedNetwork",
 					   new String[]{"network", "description", "location", "vlan", "auto_add"}, 
 					   new String[]{"LaunchNewNetworkWizard"}, new String[] { "AddServer"}, true),
-            	new TestDefinition("CancelNewNetworkWizard", "", "XenAdmin.NetworkTestProvider", "TestCancelNetworkWizard", 
+            	new TestDefinition("CancelNewNetworkWizard", "", "XenAdmin.NetworkTestProvider", "TestCancelNewNetworkWizard", 
                        new String[] {}, new String[] { "LaunchNewNetworkWizard" }, null, false),
             	new TestDefinition("LaunchNewNetworkWizard", "", "XenAdmin.NetworkTestProvider", "TestLaunchNewNetworkWizard",
                        new String[] { }, new String[] { "SelectNetworkNode" }, null, false),
@@ -50,7 +50,7 @@ namespace XenAdmin
 					   new String[]{}, new String[]{"LaunchNewVMNetworkWizard"}, null, false),
 				 new TestDefinition("LaunchNewVMNetworkWizard", "", "XenAdmin.NetworkTestProvider", "TestLaunchNewVMNetworkWizard",
 					   new String[]{ }, new String[]{"SelectVMNetworkTab"}, null, false),
-				 new TestDefinition("SelectVMNetworkTab", "", "XenAdmin.NetworkTestProvider", "SelectVMNetworkTab",
+				 new TestDefinition("SelectVMNetworkTab", "", "XenAdmin.NetworkTestProvider", "TestSelectVMNetworkTab",
 					   new String[]{}, new String[]{"SelectVMNode"}, null, false),
             };
             return tests;
@@ -97,6 +97,7 @@ namespace XenAdmin
 				_TestDeleteNetworkNodeCount = AutomatedTests.TheMainWindow.TheNetworkPanel.TheHeaderListBox.Items.Count;
 
 				String targetNetwork = networkName;
+				bool found = false;
 
                 // Find the Network
                 for (int i = 0; i < AutomatedTests.TheMainWindow.TheNetworkPanel.TheHeaderListBox.Items.Count; ++i)
@@ -106,8 +107,14 @@ namespace XenAdmin
                     if (n.Local.name_label.Equals(targetNetwork))
                     {
                         AutomatedTests.TheMainWindow.TheNetworkPanel.TheHeaderListBox.SelectedIndex = i;
+                        found = true;
                         break;
                     }
+                }
+                if (!found)
+                {
+                    AutomatedTests.Fail("Could not find network " + targetNetwork + " to delete.");
+                    return;
                 }
 
                 AutomatedTests.DoClick(AutomatedTests.TheMainWindow.TheNetworkPanel, "RemoveNetworkButton_Click");
@@ -622,6 +629,7 @@ namespace XenAdmin
 			int index = AutomatedTests.TheMainWindow.TheNetworkPanel.TheHeaderListBox.Items.Count - 1;
 			if (macAddress != null)
 			{
+				index = -1;
 				for (int i = 0; i < AutomatedTests.TheMainWindow.TheNetworkPanel.TheHeaderListBox.Items.Count; ++i)
 				{
 					Object obj = AutomatedTests.TheMainWindow.TheNetworkPanel.TheHeaderListBox.Items[i].TheObject;
@@ -637,6 +645,11 @@ namespace XenAdmin
 							break;
 						}
 					}
+				}
+				if (index < 0)
+				{
+					AutomatedTests.Fail("Could not find network interface " + macAddress + " to delete.");
+					return;
 				}
 			}
 			else if (indexStr != null)

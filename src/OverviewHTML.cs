@@ -106,7 +106,7 @@ namespace XenAdmin
                         RenderPoolOverview(html, connection, Helpers.GetPool(connection));
                     } else {
                         foreach (XenModelObject<Host> host in connection.XenModelObjectCollection.Hosts) {
-                            RenderServerOverview(0, html, connection, host, true);
+                            RenderServerOverview(0, html, connection, host, false);
                         }
                     }
                 }

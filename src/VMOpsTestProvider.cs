@@ -215,8 +215,8 @@ namespace XenAdmin
                 "",
                 typeof(VMOpsTestProvider).FullName,
                 "TestSelectVMStorageTab",
-                new string[] { "SelectVMNode" },
                 new string[] { },
+                new string[] { "SelectVMNode" },
                 new string[] { "CreateVM" },
                 true);
 
@@ -832,6 +832,7 @@ namespace XenAdmin
             if (serverO == null || !(serverO.ServerXenObject is Host))
             {
                 AutomatedTests.Fail("Could not find host to import VM to!");
+                return;
             }
             else
             {
@@ -2079,9 +2080,7 @@ namespace XenAdmin
 
                     if (!File.Exists(test_export_filename))
                     {
-                        // The message shows the raw "filename" parameter rather than the resolved
-                        // path. Without that parameter, the indexer throws KeyNotFoundException.
-                        AutomatedTests.Fail("Source file for import does not exist at specified location : " + AutomatedTests.TestParameters["filename"]);
+                        AutomatedTests.Fail("Source file for import does not exist at specified location : " + test_export_filename);
                         return;
                     }
 

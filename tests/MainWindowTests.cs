@@ -57,5 +57,13 @@ namespace XenAdmin.Tests
                 Assert.Null(d.Ui(() => AutomatedTests.findNodeWithName("AutoTestVM", d.Window.treeView.Nodes[0])));
             }
         }
+
+        [Fact]
+        public void AnUnsavedObjectEqualsOnlyItself()
+        {
+            Model.XenModelObject<XenAPI.VIF> first = new Model.XenModelObject<XenAPI.VIF>(null);
+            Assert.True(first.Equals(first));
+            Assert.False(first.Equals(new Model.XenModelObject<XenAPI.VIF>(null)));
+        }
     }
 }

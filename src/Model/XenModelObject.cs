@@ -223,14 +223,14 @@ namespace XenAdmin.Model
         #region IEquatable<XenModelObject> and IEquatable<IXenModelObject> Members
         public bool Equals(IXenModelObject other)
         {
-            // Identity is the server opaque ref alone. Two objects that are not yet saved both
-            // have a null ref, so they compare equal.
-            return other != null && ServerOpaqueRef == other.ServerOpaqueRef;
+            // Identity is the server opaque ref. An object that is not yet saved has a null ref
+            // and equals only itself, as its hash code does.
+            return other != null && (ServerOpaqueRef != null ? ServerOpaqueRef == other.ServerOpaqueRef : ReferenceEquals(this, other));
         }
 
         public bool Equals(XenModelObject<T> other)
         {
-            return other != null && ServerOpaqueRef == other.ServerOpaqueRef;
+            return Equals((IXenModelObject)other);
         }
         #endregion
 

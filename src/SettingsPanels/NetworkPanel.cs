@@ -43,6 +43,7 @@ namespace XenAdmin.SettingsPanels
             // Clean up any child controls' references to underlying objects
             // before object destruction.
             XenModelObject = null;
+            Settings.Default.PropertyChanged -= Default_PropertyChanged;
 
             if (disposing && (components != null))
             {
@@ -630,6 +631,7 @@ namespace XenAdmin.SettingsPanels
                 else
                 {
                     RemoveNetworkButton.Enabled = !locked && !TheNetwork.Server.IsSlave;
+                    this.RemoveButtonContainer.RemoveAll();
                 }
             }
             else if (TheHeaderListBox.SelectedItem is XenModelObject<VIF>)
@@ -670,11 +672,8 @@ namespace XenAdmin.SettingsPanels
                             return;
                         }
                     }
-                    else
-                    {
-                        RemoveButtonContainer.RemoveAll();
-                        EditButtonContainer.RemoveAll();
-                    }
+                    RemoveButtonContainer.RemoveAll();
+                    EditButtonContainer.RemoveAll();
                 }
                 
             }
