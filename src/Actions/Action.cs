@@ -74,10 +74,7 @@ namespace XenAdmin.Actions
             get { return Connection.Session; }
         }
     }
-}
 
-namespace XenAdmin.Actions
-{
     /// <summary>
     /// Runs a delegate with the connection's session.
     /// </summary>
