@@ -778,7 +778,7 @@ Typical Parameters:
                 bmp = new Bitmap(rc.Width, rc.Height, control);
                 using (System.Drawing.Graphics m = System.Drawing.Graphics.FromImage(bmp))
                 {
-                    m.CopyFromScreen((int)rc.X, (int)rc.Y, 0, 0, rc.Size, System.Drawing.CopyPixelOperation.SourceCopy);                    
+                    m.CopyFromScreen(rc.X, rc.Y, 0, 0, rc.Size, System.Drawing.CopyPixelOperation.SourceCopy);                    
                 }
 
                 return bmp;

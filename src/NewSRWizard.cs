@@ -42,7 +42,7 @@ namespace XenAdmin
         /// </summary>
         /// <param name="connection">Connection.</param>
         public NewSRWizard(XenConnection connection)
-            : base(connection, (IXenModelObject)null)
+            : base(connection, null)
         {
             InitializeComponent();
            

@@ -303,15 +303,15 @@ namespace XenAdmin.Model
             {
                 // Other model types are ordered by natural name comparison. Non-model objects
                 // always sort after this one.
-                IXenModelObject iROO = obj as IXenModelObject;
-                if (iROO == null)
+                IXenModelObject ixmo = obj as IXenModelObject;
+                if (ixmo == null)
                 {
                     // Name us greater than a non API object
                     return -1;
                 }
 
                 // Use name comparison if we can't
-                return Helpers.NaturalCompare(this.GetName(), iROO.GetName());
+                return Helpers.NaturalCompare(this.GetName(), ixmo.GetName());
             }
         }
         #endregion
@@ -327,7 +327,7 @@ namespace XenAdmin.Model
             // name that depends on the connection.
             if (this.Server is XenObjectToStringable)
             {
-                return ((XenObjectToStringable)(object)this.Server).ToString(Connection);
+                return ((XenObjectToStringable)this.Server).ToString(Connection);
             }
             else
             {
