@@ -636,14 +636,14 @@ namespace XenAdmin.SettingsPanels
             }
             else if (TheHeaderListBox.SelectedItem is XenModelObject<VIF>)
             {
-                XenModelObject<VIF> currentcs = TheHeaderListBox.SelectedItem as XenModelObject<VIF>;
+                XenModelObject<VIF> TheVIF = TheHeaderListBox.SelectedItem as XenModelObject<VIF>;
 
                 AddNetworkButton.Enabled = !locked;
                 // A VIF can be removed or edited when unplug is allowed or when it is not
                 // attached. For example, an attached VIF without unplug in allowed_operations
                 // disables both buttons.
-                RemoveNetworkButton.Enabled = !locked && (currentcs.Server.allowed_operations.Contains(vif_operations.unplug) || !currentcs.Server.currently_attached);
-                EditNetworkButton.Enabled = !locked && (currentcs.Server.allowed_operations.Contains(vif_operations.unplug) || !currentcs.Server.currently_attached) && TheHeaderListBox.DataGridViewObject.Rows.Count > 0;
+                RemoveNetworkButton.Enabled = !locked && (TheVIF.Server.allowed_operations.Contains(vif_operations.unplug) || !TheVIF.Server.currently_attached);
+                EditNetworkButton.Enabled = !locked && (TheVIF.Server.allowed_operations.Contains(vif_operations.unplug) || !TheVIF.Server.currently_attached) && TheHeaderListBox.DataGridViewObject.Rows.Count > 0;
 
                 if (XenModelObject is XenModelObject<VM>)
                 {
@@ -702,15 +702,15 @@ namespace XenAdmin.SettingsPanels
             }
             else if (XenModelObject is XenModelObject<Host>)
             {
-                XenModelObject<Host> currenths = (XenModelObject<Host>)_xenModelObject;
+                XenModelObject<Host> TheHost = (XenModelObject<Host>)_xenModelObject;
 
-                Program.MainWindow.ShowPerConnectionWizard(_xenModelObject.Connection, new NewNetworkWizard(_xenModelObject.Connection, _xenModelObject, currenths));
+                Program.MainWindow.ShowPerConnectionWizard(_xenModelObject.Connection, new NewNetworkWizard(_xenModelObject.Connection, _xenModelObject, TheHost));
             }
             else if (XenModelObject is XenModelObject<Pool>)
             {
-                XenModelObject<Pool> currentcs = (XenModelObject<Pool>)_xenModelObject;
+                XenModelObject<Pool> ThePool = (XenModelObject<Pool>)_xenModelObject;
                 // If the pool master cannot be resolved, nothing happens and no message is shown.
-                XenModelObject<Host> ThePoolmaster = currentcs.Connection.Resolve<Host>(currentcs.Server.master);
+                XenModelObject<Host> ThePoolmaster = ThePool.Connection.Resolve<Host>(ThePool.Server.master);
 
                 if (ThePoolmaster != null)
                 {
@@ -762,9 +762,9 @@ namespace XenAdmin.SettingsPanels
 
             if (TheHeaderListBox.SelectedItem is XenModelObject<VIF>)
             {// The user chose to remove a VIF.
-                XenModelObject<VIF> cs = TheHeaderListBox.SelectedItem as XenModelObject<VIF>;
+                XenModelObject<VIF> vif = TheHeaderListBox.SelectedItem as XenModelObject<VIF>;
                 XenModelObject<VM> vm = _xenModelObject as XenModelObject<VM>;
-                VIFAction action = new VIFAction(vm, cs);
+                VIFAction action = new VIFAction(vm, vif);
                 // The list is rebuilt when the action completes, and Completed is marshalled to
                 // the UI thread by action_Completed.
                 action.Completed += action_Completed;
@@ -842,7 +842,7 @@ namespace XenAdmin.SettingsPanels
 
         private List<int> GetVLANList(string deviceName, XenConnection connection)
         {
-            List<int> vlaneList = new List<int>();
+            List<int> vlanList = new List<int>();
 
             foreach (XenModelObject<PIF> pif in connection.XenModelObjectCollection.PIFs)
             {
@@ -850,10 +850,10 @@ namespace XenAdmin.SettingsPanels
                 {
                     // The VLAN is narrowed to int. One entry is added per PIF with the device, so
                     // duplicates are possible across hosts.
-                    vlaneList.Add((int)pif.Local.VLAN);
+                    vlanList.Add((int)pif.Local.VLAN);
                 }
             }
-            return vlaneList;
+            return vlanList;
         }
 
         private void EditNetworkButton_Click(object sender, EventArgs e)
@@ -888,7 +888,7 @@ namespace XenAdmin.SettingsPanels
         {
             XenModelObject<XenAPI.Network> TheNetwork = (XenModelObject<XenAPI.Network>)TheHeaderListBox.SelectedItem;
             //we need the host to (repair) plug a PIF.
-            DialogResult result = new EditNetworkSettingsDialog(_xenModelObject, TheNetwork, this.SelectedHost).ShowDialog();
+            new EditNetworkSettingsDialog(_xenModelObject, TheNetwork, this.SelectedHost).ShowDialog();
         }
 
         void TheHeaderListBox_CellMouseDoubleClick(object sender, EventArgs e)
